@@ -29,6 +29,29 @@ namespace SportsDriveRecorder.Tests
             PutUInt32(d, off, (uint)(t - new DateTime(2000, 1, 1)).TotalSeconds);
         }
 
+        /// <summary>
+        /// A 64-byte record of the recorder's layout (see MoveProtectInfo): a null longitude writes
+        /// FF FF FF (no position); heading in degrees at +14; timeStamp at +40.
+        /// </summary>
+        public static byte[] Record(byte type, DateTime time, double? lon, double lat, double speed, double gx, double gy, int heading, bool gps, uint timeStamp)
+        {
+            byte[] d = new byte[64];
+            d[0] = type;
+            PutDateTime(d, 2, time);
+            for (int i = 0; i < 2; i++)
+            {
+                double? v = i == 0 ? lon : lat;
+                uint units = v == null ? 0xFFFFFF : (uint)Math.Round(Math.Abs(v.Value) * 36000) | (v < 0 ? 0x800000u : 0);
+                d[6 + 3 * i] = (byte)(units >> 16); d[7 + 3 * i] = (byte)(units >> 8); d[8 + 3 * i] = (byte)units;
+            }
+            int[] words = { (int)Math.Round(speed * 10), heading, (int)Math.Round(gx * 1000), (int)Math.Round(gy * 1000), 1000 };
+            for (int i = 0; i < words.Length; i++) { d[12 + 2 * i] = (byte)(words[i] >> 8); d[13 + 2 * i] = (byte)words[i]; }
+            d[29] = d[31] = (byte)(gps ? 0x04 : 0x00);
+            d[30] = 0x10;
+            PutUInt32(d, 40, timeStamp);
+            return d;
+        }
+
         /// <summary>A JPEG picture of a plain colour with a moving bar, as one recorder frame.</summary>
         public static byte[] Jpeg(int index, int width = 160, int height = 120)
         {

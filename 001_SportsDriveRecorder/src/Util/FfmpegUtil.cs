@@ -17,6 +17,7 @@ namespace SportsDriveRecorder.Util
     class FfmpegUtil
     {
         public static string FFMPEG_PATH = "ffmpeg";
+        public const int THUMBNAIL_WIDTH = 96;
 
         private readonly object lockObj = new object();
         private Process process;
@@ -52,6 +53,14 @@ namespace SportsDriveRecorder.Util
             File.WriteAllLines(listPath, paths.Select(p => "file '" + Path.GetFullPath(p).Replace("'", "'\\''") + "'"));
             try { return Run("-f concat -safe 0 -i " + Quote(listPath) + " -c copy " + Quote(mp4Path)); }
             finally { File.Delete(listPath); }
+        }
+
+        /// <summary>
+        /// 動画の指定位置 [ms] の画像を幅THUMBNAIL_WIDTHのJPGで保存します
+        /// </summary>
+        public bool SaveThumbnail(string srcPath, int position, string jpgPath)
+        {
+            return Run("-ss " + Seconds(position) + " -i " + Quote(srcPath) + " -frames:v 1 -vf scale=" + THUMBNAIL_WIDTH + ":-2 " + Quote(jpgPath));
         }
 
         /// <summary>
