@@ -40,6 +40,7 @@ namespace SportsDriveRecorder.Const
 			Init,
 			Separate,
 			AllInOne,
+			サムネイル,
 		}
 
         public enum PlayType
@@ -54,6 +55,11 @@ namespace SportsDriveRecorder.Const
 			Play,
 			Pause,
 			Stop,
+			Unknown,
+			None,
+			NotExists,
+			Rewind,
+			LongPlay,
 		}
 
         // アプリケーション名
