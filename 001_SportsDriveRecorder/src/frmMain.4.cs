@@ -19,6 +19,7 @@ using DataLibrary.MemoryCard;
 using DataLibrary.Util;
 using DataLibrary.Pictures.Types;
 using DataLibrary.Db.Types;
+using MemoryCard = DataLibrary.MemoryCard;
 
 namespace SportsDriveRecorder
 {
