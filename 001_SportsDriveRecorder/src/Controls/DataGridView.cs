@@ -1,0 +1,40 @@
+using System.Drawing;
+using System.Windows.Forms;
+using SportsDriveRecorder.Interface;
+
+namespace SportsDriveRecorder.Controls
+{
+    /// <summary>
+    /// 一覧 (列の画像をヘッダー・セルの背景に描きます)
+    /// </summary>
+    public class DataGridView : System.Windows.Forms.DataGridView
+    {
+        /// <summary>プログラムで移動する前の行 (描き直します)</summary>
+        public int BeforeRowIndex
+        {
+            set { if (value >= 0 && value < RowCount) { InvalidateRow(value); } }
+        }
+
+        /// <summary>隠れている間に行が変わった時のスクロールバーを作り直します</summary>
+        public void updateScrollBar()
+        {
+            ScrollBars bars = ScrollBars;
+            ScrollBars = ScrollBars.None;
+            ScrollBars = bars;
+        }
+
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            IDataGridViewColumn column = e.ColumnIndex < 0 ? null : Columns[e.ColumnIndex] as IDataGridViewColumn;
+            Image img = column == null ? null : e.RowIndex < 0 ? column.ImageHeader
+                : (e.State & DataGridViewElementStates.Selected) != 0 ? column.ImageCellSelected ?? column.ImageCell : column.ImageCell;
+            if (img != null && (e.PaintParts & DataGridViewPaintParts.Background) != 0)
+            {
+                e.Graphics.DrawImage(img, e.CellBounds);
+                e.Paint(e.CellBounds, e.PaintParts & ~(DataGridViewPaintParts.Background | DataGridViewPaintParts.SelectionBackground));
+                e.Handled = true;
+            }
+            base.OnCellPainting(e);
+        }
+    }
+}
