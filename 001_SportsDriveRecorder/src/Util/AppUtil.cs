@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
+using DirectShowLib;
 using SportsDriveRecorder.Const;
 
 namespace SportsDriveRecorder.Util
@@ -29,6 +30,31 @@ namespace SportsDriveRecorder.Util
             }
             catch (Exception) { }
             return string.Empty;
+        }
+
+        /// <summary>
+        /// VMR9 (Video Mixing Renderer 9) をウィンドウレスモードで作成できるか
+        /// </summary>
+        public static bool CheckVMR9Supported()
+        {
+            IGraphBuilder graph = null;
+            IBaseFilter renderer = null;
+            try
+            {
+                graph = (IGraphBuilder)new FilterGraph();
+                renderer = (IBaseFilter)new VideoMixingRenderer9();
+                return graph.AddFilter(renderer, "Video Mixing Renderer 9") >= 0
+                    && ((IVMRFilterConfig9)renderer).SetRenderingMode(VMR9Mode.Windowless) >= 0;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            finally
+            {
+                PlayMovieFilter.Release(renderer);
+                PlayMovieFilter.Release(graph);
+            }
         }
     }
 }
