@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using SportsDriveRecorder.Controls;
 using SportsDriveRecorder.Types;
@@ -9,6 +8,11 @@ using Xunit;
 
 namespace SportsDriveRecorder.Tests
 {
+    /// <summary>Tests that show forms run alone (Mono's WinForms beside other threads' processes is not reliable)</summary>
+    [CollectionDefinition("Forms", DisableParallelization = true)]
+    public class FormsCollection { }
+
+    [Collection("Forms")]
     public class LineChartTests
     {
         private static int Count(Bitmap bmp, Rectangle r, Color c)
@@ -38,7 +42,6 @@ namespace SportsDriveRecorder.Tests
                 using (Bitmap bmp = new Bitmap(chart.Width, chart.Height))
                 {
                     chart.DrawToBitmap(bmp, new Rectangle(Point.Empty, chart.Size));
-                    bmp.Save("/tmp/wtb/chart.png");
                     PointF topLeft = chart.GetLocation(span0, chart.Maximum), bottomRight = chart.GetLocation(span0 + chapters[1].FrameTimeSpan, chart.Minimum);
                     Rectangle area = Rectangle.FromLTRB((int)topLeft.X, (int)topLeft.Y, (int)bottomRight.X, (int)bottomRight.Y);
                     Assert.True(Count(bmp, area, Color.FromArgb(255, 0, 0)) > 100);

@@ -981,7 +981,7 @@ namespace SportsDriveRecorder.Controls
                             baseX,
                             baseY,
                             w - baseX - spSizeZero.Height - spSizeLabel.Width - 10,
-                            h - baseY - spSizeLabel.Height - 10);
+                            h - baseY - fontSpeed.Height - 10);
                         #endregion
 
                         //目盛増幅
@@ -1015,13 +1015,13 @@ namespace SportsDriveRecorder.Controls
                             }
                             SizeF gSizeWk = imgAxisGraph.MeasureString(WkStr, this.fontG);
                             imgAxisGraph.DrawString(WkStr, this.fontG, brushPlotGColor, 2f + gSizeZero.Width + gSizeMax.Width - gSizeWk.Width,
-                                this.chart.Y + hei * i - gSizeMax.Height / 2);
+                                this.chart.Y + hei * i - this.fontG.Height / 2);
                             //速度目盛
                             wkNum = maximumSpeed - incrementSpeed * i;
                             WkStr = wkNum.ToString("f0");
                             SizeF spSizeWk = imgAxisGraph.MeasureString(WkStr, this.fontSpeed);
                             imgAxisGraph.DrawString(WkStr, this.fontSpeed, brushPlotVColor, 2f + this.chart.X + this.chart.Width + spSizeMax.Width - spSizeWk.Width,
-                                this.chart.Y + hei * i - spSizeMax.Height / 2);
+                                this.chart.Y + hei * i - this.fontSpeed.Height / 2);
 
                             //グラフの補助線
                             penDimGray.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;

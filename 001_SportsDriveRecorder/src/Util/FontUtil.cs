@@ -4,7 +4,8 @@
  * each resource to a new randomly named file under CommonConst.DIR_PATH_FONT and registers that
  * file; the files are not removed here, so each run adds four more. Every getter scans the shared
  * collection for an exact family name and builds a new Font sized in points, returning null when
- * no family has that name.
+ * no family has that name. Under Mono each file is also registered with fontconfig and fonts are
+ * opened by family name, because libgdiplus gives no valid sizes for private-collection fonts.
  */
 using SportsDriveRecorder.Const;
 using System.IO;
@@ -21,6 +22,16 @@ namespace SportsDriveRecorder.Util
         /// Shared by all getters and filled only in the static constructor.
         /// </summary>
         private static PrivateFontCollection pfc;
+
+        private static readonly bool IsMono = System.Type.GetType("Mono.Runtime") != null;
+
+        [System.Runtime.InteropServices.DllImport("libfontconfig.so.1")]
+        private static extern bool FcConfigAppFontAddFile(System.IntPtr config, string file);
+
+        /// <summary>
+        /// Monoでは同じ名前のfontconfigのフォント (libgdiplusは追加したフォントの高さ等を返せない)
+        /// </summary>
+        private static FontFamily Family(FontFamily family) { return IsMono ? new FontFamily(family.Name) : family; }
 
         static FontUtil()
         {
@@ -55,7 +66,7 @@ namespace SportsDriveRecorder.Util
                 // file, not the resource name.
                 if (family.Name == "Eurostile")
                 {
-                    font = new Font(family, emSize, fontStyle, GraphicsUnit.Point);
+                    font = new Font(Family(family), emSize, fontStyle, GraphicsUnit.Point);
                     break;
                 }
             }
@@ -80,7 +91,7 @@ namespace SportsDriveRecorder.Util
             {
                 if (family.Name == "Eurostile-Bold")
                 {
-                    font = new Font(family, emSize, fontStyle, GraphicsUnit.Point);
+                    font = new Font(Family(family), emSize, fontStyle, GraphicsUnit.Point);
                     break;
                 }
             }
@@ -107,7 +118,7 @@ namespace SportsDriveRecorder.Util
             {
                 if (family.Name == "Eurostile-Bold")
                 {
-                    font = new Font(family, emSize, fontStyle, GraphicsUnit.Point);
+                    font = new Font(Family(family), emSize, fontStyle, GraphicsUnit.Point);
                     break;
                 }
             }
@@ -133,7 +144,7 @@ namespace SportsDriveRecorder.Util
                 // This family name has a space, unlike the hyphenated Bold and Normal names.
                 if (family.Name == "Eurostile Extended")
                 {
-                    font = new Font(family, emSize, fontStyle, GraphicsUnit.Point);
+                    font = new Font(Family(family), emSize, fontStyle, GraphicsUnit.Point);
                     break;
                 }
             }
@@ -158,7 +169,7 @@ namespace SportsDriveRecorder.Util
             {
                 if (family.Name == "Eurostile-Normal")
                 {
-                    font = new Font(family, emSize, fontStyle, GraphicsUnit.Point);
+                    font = new Font(Family(family), emSize, fontStyle, GraphicsUnit.Point);
                     break;
                 }
             }
@@ -176,6 +187,7 @@ namespace SportsDriveRecorder.Util
             string path = FileUtil.CombinePath(CommonConst.DIR_PATH_FONT, Path.GetRandomFileName());
             File.WriteAllBytes(path, fontBuf);
             pfc.AddFontFile(path);
+            if (IsMono) { FcConfigAppFontAddFile(System.IntPtr.Zero, path); }
         }
     }
 }
