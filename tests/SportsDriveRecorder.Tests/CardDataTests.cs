@@ -8,6 +8,8 @@ using Xunit;
 
 namespace SportsDriveRecorder.Tests
 {
+    // Serial: FileUtil.ReadFile converts into fixed temporary file names, and forms share the UI thread
+    [Collection("Serial")]
     public class CardDataTests
     {
         private static CardData Open() { return new CardData(Path.Combine(SampleCard.Root, "MOVE"), false); }

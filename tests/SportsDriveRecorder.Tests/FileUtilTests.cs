@@ -7,6 +7,8 @@ using Xunit;
 
 namespace SportsDriveRecorder.Tests
 {
+    // Serial: FileUtil.ReadFile converts into fixed temporary file names, and forms share the UI thread
+    [Collection("Serial")]
     public class FileUtilTests
     {
         [Fact]

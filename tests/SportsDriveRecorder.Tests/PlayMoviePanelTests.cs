@@ -12,6 +12,7 @@ using Xunit;
 
 namespace SportsDriveRecorder.Tests
 {
+    [Collection("Serial")]
     public class PlayMoviePanelTests
     {
         /// <summary>WinForms のメッセージを条件が満たされるまで (最長 ms) 処理する</summary>

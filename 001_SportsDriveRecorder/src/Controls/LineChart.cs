@@ -1423,6 +1423,22 @@ namespace SportsDriveRecorder.Controls
             using (Bitmap img = new Bitmap(pnlLegend.Width, pnlLegend.Height))
             {
                 pnlLegend.DrawToBitmap(img, this.pnlLegend.DisplayRectangle);
+                //MonoのDrawToBitmapは子コントロールを描かないため、表示中の行のラベルを描き足す
+                using (Graphics lg = Graphics.FromImage(img))
+                {
+                    foreach (Control row in pnlLegend.Controls)
+                    {
+                        foreach (Control lbl in row.Controls)
+                        {
+                            if (!row.Visible) { continue; }
+                            using (Bitmap b = new Bitmap(lbl.Width, lbl.Height))
+                            {
+                                lbl.DrawToBitmap(b, new Rectangle(Point.Empty, lbl.Size));
+                                lg.DrawImage(b, row.Left + lbl.Left, row.Top + lbl.Top);
+                            }
+                        }
+                    }
+                }
                 img.MakeTransparent(pnlLegend.BackColor);
                 bmp = new Bitmap(img.Width, img.Height);
                 //凡例は背景色とボーダーを設定してから追加
