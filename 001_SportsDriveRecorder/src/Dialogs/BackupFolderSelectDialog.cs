@@ -168,15 +168,15 @@ namespace SportsDriveRecorder.Dialogs
             // 
             // cmbFolders
             // 
-            this.cmbFolders.DataSource = this.dataSet;
-            this.cmbFolders.DisplayMember = "Folders.Name";
+            this.cmbFolders.DataSource = this.tblFolders;
+            this.cmbFolders.DisplayMember = "Name";
             this.cmbFolders.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbFolders.FormattingEnabled = true;
             this.cmbFolders.Location = new System.Drawing.Point(12, 27);
             this.cmbFolders.Name = "cmbFolders";
             this.cmbFolders.Size = new System.Drawing.Size(216, 20);
             this.cmbFolders.TabIndex = 1;
-            this.cmbFolders.ValueMember = "Folders.Path";
+            this.cmbFolders.ValueMember = "Path";
             // 
             // dataSet
             // 

@@ -429,15 +429,15 @@ namespace SportsDriveRecorder.Dialogs
             // 
             // cmbRec
             // 
-            this.cmbRec.DataSource = this.dataSet;
-            this.cmbRec.DisplayMember = "Rec.Name";
+            this.cmbRec.DataSource = this.tblRec;
+            this.cmbRec.DisplayMember = "Name";
             this.cmbRec.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbRec.FormattingEnabled = true;
             this.cmbRec.Location = new System.Drawing.Point(129, 30);
             this.cmbRec.Name = "cmbRec";
             this.cmbRec.Size = new System.Drawing.Size(121, 23);
             this.cmbRec.TabIndex = 1;
-            this.cmbRec.ValueMember = "Rec.Id";
+            this.cmbRec.ValueMember = "Id";
             // 
             // dataSet
             // 
@@ -574,15 +574,15 @@ namespace SportsDriveRecorder.Dialogs
             // 
             // cmbBuzzerNoCard
             // 
-            this.cmbBuzzerNoCard.DataSource = this.dataSet;
-            this.cmbBuzzerNoCard.DisplayMember = "BuzzerNoCard.Name";
+            this.cmbBuzzerNoCard.DataSource = this.tblBuzzerNoCard;
+            this.cmbBuzzerNoCard.DisplayMember = "Name";
             this.cmbBuzzerNoCard.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbBuzzerNoCard.FormattingEnabled = true;
             this.cmbBuzzerNoCard.Location = new System.Drawing.Point(129, 121);
             this.cmbBuzzerNoCard.Name = "cmbBuzzerNoCard";
             this.cmbBuzzerNoCard.Size = new System.Drawing.Size(121, 23);
             this.cmbBuzzerNoCard.TabIndex = 5;
-            this.cmbBuzzerNoCard.ValueMember = "BuzzerNoCard.Id";
+            this.cmbBuzzerNoCard.ValueMember = "Id";
             // 
             // lblBuzzerNoCard
             // 
@@ -596,15 +596,15 @@ namespace SportsDriveRecorder.Dialogs
             // 
             // cmbBuzzerOperation
             // 
-            this.cmbBuzzerOperation.DataSource = this.dataSet;
-            this.cmbBuzzerOperation.DisplayMember = "BuzzerOperation.Name";
+            this.cmbBuzzerOperation.DataSource = this.tblBuzzerOperation;
+            this.cmbBuzzerOperation.DisplayMember = "Name";
             this.cmbBuzzerOperation.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbBuzzerOperation.FormattingEnabled = true;
             this.cmbBuzzerOperation.Location = new System.Drawing.Point(129, 82);
             this.cmbBuzzerOperation.Name = "cmbBuzzerOperation";
             this.cmbBuzzerOperation.Size = new System.Drawing.Size(121, 23);
             this.cmbBuzzerOperation.TabIndex = 3;
-            this.cmbBuzzerOperation.ValueMember = "BuzzerOperation.Id";
+            this.cmbBuzzerOperation.ValueMember = "Id";
             // 
             // lblBuzzerOperation
             // 
@@ -618,14 +618,14 @@ namespace SportsDriveRecorder.Dialogs
             // 
             // cmbBuzzerAction
             // 
-            this.cmbBuzzerAction.DataSource = this.dataSet;
-            this.cmbBuzzerAction.DisplayMember = "BuzzerAction.Name";
+            this.cmbBuzzerAction.DataSource = this.tblBuzzerAction;
+            this.cmbBuzzerAction.DisplayMember = "Name";
             this.cmbBuzzerAction.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbBuzzerAction.Location = new System.Drawing.Point(129, 42);
             this.cmbBuzzerAction.Name = "cmbBuzzerAction";
             this.cmbBuzzerAction.Size = new System.Drawing.Size(121, 23);
             this.cmbBuzzerAction.TabIndex = 1;
-            this.cmbBuzzerAction.ValueMember = "BuzzerAction.Id";
+            this.cmbBuzzerAction.ValueMember = "Id";
             // 
             // lblBuzzerAction
             // 
@@ -708,15 +708,15 @@ namespace SportsDriveRecorder.Dialogs
             // 
             // cmbQuality
             // 
-            this.cmbQuality.DataSource = this.dataSet;
-            this.cmbQuality.DisplayMember = "Quality.Name";
+            this.cmbQuality.DataSource = this.tblQuality;
+            this.cmbQuality.DisplayMember = "Name";
             this.cmbQuality.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbQuality.FormattingEnabled = true;
             this.cmbQuality.Location = new System.Drawing.Point(129, 32);
             this.cmbQuality.Name = "cmbQuality";
             this.cmbQuality.Size = new System.Drawing.Size(121, 23);
             this.cmbQuality.TabIndex = 1;
-            this.cmbQuality.ValueMember = "Quality.Id";
+            this.cmbQuality.ValueMember = "Id";
             // 
             // lblQuality
             // 
@@ -753,15 +753,15 @@ namespace SportsDriveRecorder.Dialogs
             // 
             // cmbGuidanceVolume
             // 
-            this.cmbGuidanceVolume.DataSource = this.dataSet;
-            this.cmbGuidanceVolume.DisplayMember = "GuidanceVolume.Name";
+            this.cmbGuidanceVolume.DataSource = this.tblGuidanceVolume;
+            this.cmbGuidanceVolume.DisplayMember = "Name";
             this.cmbGuidanceVolume.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbGuidanceVolume.FormattingEnabled = true;
             this.cmbGuidanceVolume.Location = new System.Drawing.Point(135, 46);
             this.cmbGuidanceVolume.Name = "cmbGuidanceVolume";
             this.cmbGuidanceVolume.Size = new System.Drawing.Size(121, 23);
             this.cmbGuidanceVolume.TabIndex = 1;
-            this.cmbGuidanceVolume.ValueMember = "GuidanceVolume.Id";
+            this.cmbGuidanceVolume.ValueMember = "Id";
             // 
             // lblGdcVolume
             // 

@@ -413,7 +413,7 @@ namespace SportsDriveRecorder.Dialogs
 				else
 				{
 					float distance = 0f;
-					Dictionary<int, VideoFrame> cameraFrames = cd.GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT);
+					SortedDictionary<int, VideoFrame> cameraFrames = cd.GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT);
 					int prevFrameTimeSpan = 0;
 					foreach(KeyValuePair<int, VideoFrame> pair in cameraFrames)
 					{
@@ -438,7 +438,7 @@ namespace SportsDriveRecorder.Dialogs
 			}
 
 			int prevFrameTimeSpan = 0;
-			Dictionary<int, VideoFrame> cameraFrames = this.chapterDataList[chapterPosition].GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT);
+			SortedDictionary<int, VideoFrame> cameraFrames = this.chapterDataList[chapterPosition].GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT);
 			foreach(KeyValuePair<int, VideoFrame> pair in cameraFrames)
 			{
 				int frameTimeSpan;
