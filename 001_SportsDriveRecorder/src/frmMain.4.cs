@@ -425,7 +425,7 @@ namespace SportsDriveRecorder
         {
             // StopWatchのLapReset有無
             bool result = false;
-            if (stopWatchDialog.Status == StopWatchStatus.Stop)
+            if (stopWatchDialog.Status == StopWatchStatus.Ready)
             {
                 result = true;
             }

@@ -42,7 +42,8 @@ namespace SportsDriveRecorder.Controls
         private int chapterIndex = -1;
         private int chapterStart;
         private int chapterDuration;
-        private CommonConst.PlayStatus playStatus = CommonConst.PlayStatus.None;
+        // 何も読み込んでいない状態も停止 (frmMain は停止中にだけファイルを読み、停止中は既定の表示にする)
+        private CommonConst.PlayStatus playStatus = CommonConst.PlayStatus.Stop;
         private double settingRate = 1.0;
         private int volume;
         private double gamma = 1.0;
