@@ -130,6 +130,7 @@ namespace SportsDriveRecorder.Dialogs
                 string fileName = Path.GetFileName(dir);
                 this.tblFolders.Rows.Add(fileName, dir);
             }
+            if (this.cmbFolders.Items.Count > 0) { this.cmbFolders.SelectedIndex = 0; }
         }
 
         protected override void Dispose(bool disposing)
