@@ -50,7 +50,8 @@ namespace SportsDriveRecorder.Dialogs
                     string root = drive.RootDirectory.FullName;
                     // Unix ではドライブ種別が当てにならないので FAT 系のファイルシステムで判定 (EFI 区画は除く)
                     if (drive.DriveType == DriveType.Removable
-                        || (unix && Array.IndexOf(CARD_FORMATS, drive.DriveFormat.ToLowerInvariant()) >= 0 && !root.StartsWith("/boot")))
+                        || (unix && Array.IndexOf(CARD_FORMATS, drive.DriveFormat.ToLowerInvariant()) >= 0 && !root.StartsWith("/boot"))
+                        || (unix && drive.DriveFormat == "fuse" && IsFuseCard(root)))
                     {
                         list.Add(root);
                     }
@@ -59,6 +60,22 @@ namespace SportsDriveRecorder.Dialogs
                 catch (UnauthorizedAccessException) { }
             }
             return list.ToArray();
+        }
+
+        /// <summary>
+        /// FUSE でマウントされたカード (fusefat, exfat-fuse) か: Mono は種別を "fuse" としか返さないので /proc/mounts で見る
+        /// </summary>
+        private static bool IsFuseCard(string root)
+        {
+            foreach (string line in File.ReadAllLines("/proc/mounts"))
+            {
+                string[] f = line.Split(' ');
+                if (f.Length > 2 && f[1].Replace("\\040", " ") == root)
+                {
+                    return f[2] == "fuseblk" || f[2].EndsWith("fat", StringComparison.Ordinal);
+                }
+            }
+            return false;
         }
 
         protected override void OnLoad(EventArgs e)
