@@ -47,6 +47,16 @@ namespace SportsDriveRecorder.Tests
         }
 
         [Fact]
+        public void AFolderNameRefusesSeparatorsAndWindowsReservedCharacters()
+        {
+            Assert.True(FileUtil.CheckInvalidFileName("20141225 trip"));
+            foreach (string name in new[] { "x\\y", "x/y", "a:b", "a*b", "a?b", "a|b" })
+            {
+                Assert.False(FileUtil.CheckInvalidFileName(name), name);
+            }
+        }
+
+        [Fact]
         public void ArchivesHoldTheFolderTreeOrTheOneFileUnderItsName()
         {
             string src = TestData.NewFolder();

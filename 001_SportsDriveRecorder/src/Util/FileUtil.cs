@@ -572,9 +572,9 @@ namespace SportsDriveRecorder.Util
         public static bool CheckInvalidFileName(string name)
         {
             char[] invalids = System.IO.Path.GetInvalidFileNameChars();
-            // Uses the stricter file-name set, which also rejects separators such as \ and :, so a
-            // name with a folder part fails.
-            return name.IndexOfAny(invalids) < 0;
+            // Uses the stricter file-name set plus Windows' own (Mono's set on Unix is only / and
+            // NUL, and MONO_IOMAP makes \ a separator), so a name with a folder part fails.
+            return name.IndexOfAny(invalids) < 0 && name.IndexOfAny("\\:*?\"<>|".ToCharArray()) < 0;
         }
 
         /// <summary>
