@@ -91,6 +91,14 @@ namespace SportsDriveRecorder.Tests
                 panel.Stop();
                 Assert.Equal(CommonConst.PlayStatus.Stop, panel.PlayStatus);
                 Assert.Equal(0, panel.Value);
+
+                // a position set while the window is disposed (Mono's DataGridView does so) is no missing file
+                bool notFound = false;
+                panel.PlayMoveNotFound += (s, e) => notFound = true;
+                panel.Play();
+                form.Dispose();
+                panel.Value = first;
+                Assert.False(notFound);
             }
         }
 

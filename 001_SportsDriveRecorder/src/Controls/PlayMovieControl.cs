@@ -213,6 +213,8 @@ namespace SportsDriveRecorder.Controls
         private bool Open(int index)
         {
             CloseFilter();
+            // 破棄中 (Mono の DataGridView は破棄時に選択を解除し、選択変更から位置が設定される) は開かない
+            if (IsDisposed) { return false; }
             try
             {
                 filter = new PlayMovieFilter(valueInfo.ChapterDataList[index], this);
