@@ -168,7 +168,8 @@ namespace SportsDriveRecorder.Util
                 if (Marshal.ReadInt16(dib, 14) != 32) { throw new NotSupportedException("DIB"); }
                 using (Bitmap bottomUp = new Bitmap(width, height, width * 4, PixelFormat.Format32bppRgb, dib + headerSize))
                 {
-                    Bitmap bmp = new Bitmap(bottomUp);
+                    // 複製は Clone で (libgdiplus では new Bitmap(image) の RotateFlip が効かない)
+                    Bitmap bmp = bottomUp.Clone(new Rectangle(0, 0, width, height), PixelFormat.Format32bppRgb);
                     bmp.RotateFlip(RotateFlipType.RotateNoneFlipY);
                     return bmp;
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using DataLibrary.Pictures.Types;
 
@@ -23,11 +24,13 @@ namespace DataLibrary.Export
                 int offset = 0;
                 foreach (CutVideoKihonInfo.Part part in info.Parts)
                 {
+                    // 開始位置で有効なフレーム (開始位置以前で最後のもの) は開始位置に置く
+                    int first = part.Video.GetCameraFrames(0).Keys.LastOrDefault(k => k <= part.StartFrame);
                     foreach (KeyValuePair<int, VideoFrame> pair in part.Video.GetCameraFrames(0))
                     {
-                        if (pair.Key < part.StartFrame || pair.Key > part.EndFrame || pair.Value.Record == null) { continue; }
+                        if (pair.Key < first || pair.Key > part.EndFrame || pair.Value.Record == null) { continue; }
                         byte[] record = (byte[])pair.Value.Record.Clone();
-                        uint position = (uint)(offset + pair.Key - part.StartFrame);
+                        uint position = (uint)(offset + Math.Max(0, pair.Key - part.StartFrame));
                         record[40] = (byte)(position >> 24); record[41] = (byte)(position >> 16); record[42] = (byte)(position >> 8); record[43] = (byte)position;
                         ms.Write(record, 0, record.Length);
                     }
