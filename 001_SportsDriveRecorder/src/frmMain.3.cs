@@ -152,7 +152,7 @@ namespace SportsDriveRecorder
         private void dialogFullscreen_FormClosed(object sender, FormClosedEventArgs e)
         {
             pnlCenter.Controls.Add(pnlPlayMoviePanel);
-            pnlCenter.Controls.Add(pnlBottom);
+            pnlBottom.SendToBack(); // (Mono's Controls.Add does not reorder a control already added)
 
             playMoviePanel.OtherTooltip = null;
             btnFullScreen.Select();
@@ -584,7 +584,7 @@ namespace SportsDriveRecorder
         {
             try
             {
-                if (dgvRec.CurrentRow == null || dgvRec.CurrentCell == null)
+                if (dgvRec.CurrentRow == null || dgvRec.CurrentCell == null || !dgvRec.CurrentRow.Selected)
                 {
                     return;
                 }
@@ -705,7 +705,7 @@ namespace SportsDriveRecorder
         {
             try
             {
-                if (dgvEvent.CurrentRow == null || dgvEvent.CurrentCell == null)
+                if (dgvEvent.CurrentRow == null || dgvEvent.CurrentCell == null || !dgvEvent.CurrentRow.Selected)
                 {
                     return;
                 }

@@ -31,8 +31,13 @@ namespace SportsDriveRecorder
         /// <returns>false: 取り消された、もしくは失敗</returns>
         private bool ChangeRecSelectRow(int tripIndex, int chapterIndex)
         {
-            if (cardData == null || tripIndex < 0 || tripIndex >= cardData.TripList.Count || !LapResetAndMessage())
+            if (cardData == null || tripIndex < 0 || tripIndex >= cardData.TripList.Count)
             {
+                return false;
+            }
+            if (!LapResetAndMessage())
+            {
+                BeginInvoke(new Action(RestoreSelectRow));
                 return false;
             }
             bool loading = isLoading;
@@ -73,8 +78,13 @@ namespace SportsDriveRecorder
         /// <returns>false: 取り消された、もしくは失敗</returns>
         private bool ChangeEventSelectRow(int eventIndex)
         {
-            if (cardData == null || eventIndex < 0 || eventIndex >= dgvEvent.Rows.Count || !LapResetAndMessage())
+            if (cardData == null || eventIndex < 0 || eventIndex >= dgvEvent.Rows.Count)
             {
+                return false;
+            }
+            if (!LapResetAndMessage())
+            {
+                BeginInvoke(new Action(RestoreSelectRow));
                 return false;
             }
             bool loading = isLoading;
@@ -105,6 +115,21 @@ namespace SportsDriveRecorder
             {
                 isLoading = loading;
             }
+        }
+
+        /// <summary>取り消し後: 一覧の選択を再生中の記録に戻します (イベント再生中は選択なし; 同じ行を選び直せるように; 一覧のクリック処理の後で)</summary>
+        private void RestoreSelectRow()
+        {
+            bool loading = isLoading;
+            isLoading = true;
+            dgvRec.ClearSelection();
+            dgvEvent.ClearSelection();
+            int tripIndex = playMoviePanel.ChapterDataList.Count == 0 ? -1 : cardData.TripList.IndexOf(playMoviePanel.ChapterDataList[0].Parent);
+            if (playMoviePanel.PlayType == CommonConst.PlayType.Movie && tripIndex >= 0)
+            {
+                SelectRow(dgvRec, tripIndex);
+            }
+            isLoading = loading;
         }
 
         /// <summary>一覧の行を選択します</summary>

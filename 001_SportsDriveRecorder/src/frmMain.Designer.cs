@@ -273,9 +273,9 @@ namespace SportsDriveRecorder
             this.pnlDateTime.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.pnlDateTime.BorderStyle = SportsDriveRecorder.Controls.BorderStyle.None;
             this.pnlDateTime.Controls.Add(this.lblDateTime);
-            this.pnlDateTime.Location = new System.Drawing.Point(530, 4);
+            this.pnlDateTime.Location = new System.Drawing.Point(420, 4);
             this.pnlDateTime.Name = "pnlDateTime";
-            this.pnlDateTime.Size = new System.Drawing.Size(400, 40);
+            this.pnlDateTime.Size = new System.Drawing.Size(510, 40);
             this.lblDateTime.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lblDateTime.ForeColor = System.Drawing.Color.White;
             this.lblDateTime.Name = "lblDateTime";

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace SportsDriveRecorder.Controls
@@ -10,6 +11,22 @@ namespace SportsDriveRecorder.Controls
         public CustomLabel()
         {
             SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.OptimizedDoubleBuffer, true);
+        }
+
+        /// <summary>
+        /// 1 行の高さに足りないラベルの文字はここで描きます (Mono の Label はその文字を描かない)
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (AutoSize || Image != null || Font.Height <= ClientSize.Height)
+            {
+                base.OnPaint(e);
+                return;
+            }
+            int a = (int)TextAlign;
+            TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+                ((a & 0x444) != 0 ? TextFormatFlags.Right : (a & 0x222) != 0 ? TextFormatFlags.HorizontalCenter : 0) |
+                ((a & 0x070) != 0 ? TextFormatFlags.VerticalCenter : (a & 0x700) != 0 ? TextFormatFlags.Bottom : 0));
         }
     }
 }
