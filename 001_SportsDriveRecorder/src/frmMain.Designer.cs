@@ -463,6 +463,8 @@ namespace SportsDriveRecorder
             this.pnlLineChart.Name = "pnlLineChart";
             this.lineChart.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lineChart.Name = "lineChart";
+            this.lineChart.VisibleG = true;
+            this.lineChart.VisibleV = true;
             this.lineChart.Paint += new System.Windows.Forms.PaintEventHandler(this.lineChart_Paint);
             this.lineChart.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lineChart_MouseDown);
             this.lineChart.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lineChart_MouseMove);
