@@ -302,7 +302,7 @@ namespace SportsDriveRecorder
             isLoading = true;
             try
             {
-                if (playMoviePanel.PlayType == CommonConst.PlayType.Movie)
+                if (playMoviePanel.PlayType == CommonConst.PlayType.Event)
                 {
                     if (dgvEvent.CurrentRow.Index < (dgvEvent.Rows.Count - 1))
                     {
@@ -343,7 +343,7 @@ namespace SportsDriveRecorder
             isLoading = true;
             try
             {
-                if (playMoviePanel.PlayType == CommonConst.PlayType.Movie)
+                if (playMoviePanel.PlayType == CommonConst.PlayType.Event)
                 {
                     if (dgvEvent.CurrentRow.Index > 0)
                     {
