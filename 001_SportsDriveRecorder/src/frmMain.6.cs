@@ -128,13 +128,13 @@ namespace SportsDriveRecorder
             CreateMapChapterPoint();
             webMapControl.ChangeActiveMarker(markerKey);
             Chapter_CreatedPictureData(list[0], EventArgs.Empty);
-            UpdateFormTitle();
             UpdateGraphs(false);
             UpdateDateTimeLabel();
             if (playMoviePanel.IsFilter)
             {
                 playMoviePanel.Play();
             }
+            UpdateFormTitle();
         }
 
         /// <summary>
