@@ -264,7 +264,7 @@ namespace SportsDriveRecorder
                             }
                         }
 
-                        DataGridViewPaintParts paintPart = e.PaintParts & ~DataGridViewPaintParts.Background;
+                        DataGridViewPaintParts paintPart = e.PaintParts & ~(DataGridViewPaintParts.Background | DataGridViewPaintParts.SelectionBackground);
                         e.Paint(e.ClipBounds, paintPart);
                     }
                 }

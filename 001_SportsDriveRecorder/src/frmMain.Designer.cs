@@ -348,6 +348,7 @@ namespace SportsDriveRecorder
             this.colDgvRecThumb.Width = 100;
             this.colDgvRecDateString.DataPropertyName = "colRecDateString";
             this.colDgvRecDateString.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.colDgvRecDateString.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this.colDgvRecDateString.Name = "colDgvRecDateString";
             this.dgvChapter.AllowUserToAddRows = false;
             this.dgvChapter.AllowUserToDeleteRows = false;
@@ -370,6 +371,7 @@ namespace SportsDriveRecorder
             this.colDgvChapterThumb.Width = 100;
             this.colDgvChapterDateString.DataPropertyName = "colChapterDateString";
             this.colDgvChapterDateString.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.colDgvChapterDateString.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this.colDgvChapterDateString.Name = "colDgvChapterDateString";
             this.dgvEvent.AllowUserToAddRows = false;
             this.dgvEvent.AllowUserToDeleteRows = false;
@@ -392,6 +394,7 @@ namespace SportsDriveRecorder
             this.colDgvEventThumb.Width = 100;
             this.colDgvEventDateString.DataPropertyName = "colEventDateString";
             this.colDgvEventDateString.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.colDgvEventDateString.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this.colDgvEventDateString.Name = "colDgvEventDateString";
             this.dgvEvent.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgvEvent_CellPainting);
             //

@@ -28,9 +28,17 @@ namespace SportsDriveRecorder.Controls
             IDataGridViewColumn column = e.ColumnIndex < 0 ? null : Columns[e.ColumnIndex] as IDataGridViewColumn;
             Image img = column == null ? null : e.RowIndex < 0 ? column.ImageHeader
                 : (e.State & DataGridViewElementStates.Selected) != 0 ? column.ImageCellSelected ?? column.ImageCell : column.ImageCell;
-            if (img != null && (e.PaintParts & DataGridViewPaintParts.Background) != 0)
+            // 画像の無い文字列のセルも背景はここで描き、CellPainting で描き足した文字 (イベント種別) を残します
+            if ((img != null || (e.RowIndex >= 0 && column is DataGridViewTextBoxColumn)) && (e.PaintParts & DataGridViewPaintParts.Background) != 0)
             {
-                e.Graphics.DrawImage(img, e.CellBounds);
+                if (img != null) { e.Graphics.DrawImage(img, e.CellBounds); }
+                else
+                {
+                    using (Brush back = new SolidBrush((e.State & DataGridViewElementStates.Selected) != 0 ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor))
+                    {
+                        e.Graphics.FillRectangle(back, e.CellBounds);
+                    }
+                }
                 e.Paint(e.CellBounds, e.PaintParts & ~(DataGridViewPaintParts.Background | DataGridViewPaintParts.SelectionBackground));
                 e.Handled = true;
             }
