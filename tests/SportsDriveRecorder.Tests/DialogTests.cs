@@ -91,6 +91,22 @@ namespace SportsDriveRecorder.Tests
             Assert.Equal(new int?[] { 50, 10, 0, 1, 1, 1, 1, 1, 40, 1 }, Values(written));
         }
 
+        [Fact]
+        public void BackupFolderSelectDialog_OkOpensTheFirstFolderUnlessAnotherIsChosen()
+        {
+            string root = TestData.NewFolder();
+            Directory.CreateDirectory(Path.Combine(root, "MOVE"));
+            Directory.CreateDirectory(Path.Combine(root, "EMPTY"));
+            using (var dlg = new BackupFolderSelectDialog { PathBackup = root })
+            {
+                dlg.Show();
+                ((Button)dlg.Controls.Find("btnOk", true).Single()).PerformClick();
+                Assert.Equal(DialogResult.OK, dlg.DialogResult);
+                Assert.Equal(DataLibrary.IOUtil.GetDirectories(root)[0], dlg.SelectBackupPath);
+            }
+            Directory.Delete(root, true);
+        }
+
         private static DialogResult RunTask(DoWorkEventHandler work, out TaskProgressDialog dlg)
         {
             dlg = new TaskProgressDialog("テスト", 7);

@@ -130,6 +130,8 @@ namespace SportsDriveRecorder.Dialogs
                 string fileName = Path.GetFileName(dir);
                 this.tblFolders.Rows.Add(fileName, dir);
             }
+            // Mono のバインドでは行を足しても未選択のままになることがあるため先頭を選ぶ (未選択の OK は SelectBackupPath で落ちる)
+            if (this.cmbFolders.Items.Count > 0) { this.cmbFolders.SelectedIndex = 0; }
         }
 
         protected override void Dispose(bool disposing)
