@@ -15,6 +15,8 @@ namespace SportsDriveRecorder
             {
                 WTSUnRegisterSessionNotification(this.Handle);
             }
+            // Mono の DataGridView は破棄の時に選択を解除して SelectionChanged を起こすので、一覧の選択処理を止める
+            isLoading = true;
             base.Dispose(disposing);
         }
 
