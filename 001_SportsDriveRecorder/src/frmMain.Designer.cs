@@ -15,6 +15,8 @@ namespace SportsDriveRecorder
             {
                 WTSUnRegisterSessionNotification(this.Handle);
             }
+            // Mono の DataGridView は破棄の時に選択を解除して SelectionChanged を起こすので、一覧の選択処理を止める
+            isLoading = true;
             base.Dispose(disposing);
         }
 
@@ -348,6 +350,7 @@ namespace SportsDriveRecorder
             this.colDgvRecThumb.Width = 100;
             this.colDgvRecDateString.DataPropertyName = "colRecDateString";
             this.colDgvRecDateString.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.colDgvRecDateString.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this.colDgvRecDateString.Name = "colDgvRecDateString";
             this.dgvChapter.AllowUserToAddRows = false;
             this.dgvChapter.AllowUserToDeleteRows = false;
@@ -370,6 +373,7 @@ namespace SportsDriveRecorder
             this.colDgvChapterThumb.Width = 100;
             this.colDgvChapterDateString.DataPropertyName = "colChapterDateString";
             this.colDgvChapterDateString.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.colDgvChapterDateString.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this.colDgvChapterDateString.Name = "colDgvChapterDateString";
             this.dgvEvent.AllowUserToAddRows = false;
             this.dgvEvent.AllowUserToDeleteRows = false;
@@ -392,6 +396,7 @@ namespace SportsDriveRecorder
             this.colDgvEventThumb.Width = 100;
             this.colDgvEventDateString.DataPropertyName = "colEventDateString";
             this.colDgvEventDateString.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.colDgvEventDateString.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this.colDgvEventDateString.Name = "colDgvEventDateString";
             this.dgvEvent.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgvEvent_CellPainting);
             //
@@ -463,6 +468,8 @@ namespace SportsDriveRecorder
             this.pnlLineChart.Name = "pnlLineChart";
             this.lineChart.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lineChart.Name = "lineChart";
+            this.lineChart.VisibleG = true;
+            this.lineChart.VisibleV = true;
             this.lineChart.Paint += new System.Windows.Forms.PaintEventHandler(this.lineChart_Paint);
             this.lineChart.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lineChart_MouseDown);
             this.lineChart.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lineChart_MouseMove);
