@@ -31,18 +31,7 @@ namespace SportsDriveRecorder
         /// <returns>false: 取り消された、もしくは失敗</returns>
         private bool ChangeRecSelectRow(int tripIndex, int chapterIndex)
         {
-            if (cardData == null || tripIndex < 0 || tripIndex >= cardData.TripList.Count)
-            {
-                return false;
-            }
-            if (!LapResetAndMessage())
-            {
-                BeginInvoke(new Action(RestoreSelectRow));
-                return false;
-            }
-            bool loading = isLoading;
-            isLoading = true;
-            try
+            return ChangeSelectRow(cardData != null && tripIndex >= 0 && tripIndex < cardData.TripList.Count, () =>
             {
                 TripData trip = cardData.TripList[tripIndex];
                 chapterIndex = Math.Max(0, Math.Min(chapterIndex, trip.ChapterDataList.Count - 1));
@@ -59,17 +48,7 @@ namespace SportsDriveRecorder
                 circleChart.SetContents(trip.ChapterDataList);
                 stopWatchDialog.SetContents(trip.ChapterDataList);
                 ShowPlayContents(trip.ChapterDataList, "C" + chapterIndex);
-                return true;
-            }
-            catch (Exception ex)
-            {
-                new Loggers().Debug(ex);
-                return false;
-            }
-            finally
-            {
-                isLoading = loading;
-            }
+            });
         }
 
         /// <summary>
@@ -78,18 +57,7 @@ namespace SportsDriveRecorder
         /// <returns>false: 取り消された、もしくは失敗</returns>
         private bool ChangeEventSelectRow(int eventIndex)
         {
-            if (cardData == null || eventIndex < 0 || eventIndex >= dgvEvent.Rows.Count)
-            {
-                return false;
-            }
-            if (!LapResetAndMessage())
-            {
-                BeginInvoke(new Action(RestoreSelectRow));
-                return false;
-            }
-            bool loading = isLoading;
-            isLoading = true;
-            try
+            return ChangeSelectRow(cardData != null && eventIndex >= 0 && eventIndex < dgvEvent.Rows.Count, () =>
             {
                 MoveProtectInfo info = (MoveProtectInfo)((DataRowView)dgvEvent.Rows[eventIndex].DataBoundItem).Row[colEventMoveProtectInfo];
                 SelectRow(dgvEvent, eventIndex);
@@ -104,6 +72,29 @@ namespace SportsDriveRecorder
                 circleChart.SetContents(playMoviePanel.ChapterDataList);
                 stopWatchDialog.SetContents(cardData, info);
                 ShowPlayContents(playMoviePanel.ChapterDataList, "E" + eventIndex);
+            });
+        }
+
+        /// <summary>
+        /// 選択の変更 (計測結果の消去を確かめてから, 一覧の選択処理を止めて) を行います
+        /// </summary>
+        /// <returns>false: 対象が無い、取り消された (選択を戻す)、もしくは失敗</returns>
+        private bool ChangeSelectRow(bool isValid, Action change)
+        {
+            if (!isValid)
+            {
+                return false;
+            }
+            if (!LapResetAndMessage())
+            {
+                BeginInvoke(new Action(RestoreSelectRow));
+                return false;
+            }
+            bool loading = isLoading;
+            isLoading = true;
+            try
+            {
+                change();
                 return true;
             }
             catch (Exception ex)
