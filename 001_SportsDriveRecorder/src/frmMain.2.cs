@@ -206,6 +206,7 @@ namespace SportsDriveRecorder
                                 // 正常終了
                                 MessageBox.Show("保存しました。", "情報", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             }
+                            taskProgressDialog.Dispose();
                         }
                         else if (ret == DialogResult.Abort)
                         {

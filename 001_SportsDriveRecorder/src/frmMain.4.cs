@@ -266,6 +266,7 @@ namespace SportsDriveRecorder
 
                         DataGridViewPaintParts paintPart = e.PaintParts & ~(DataGridViewPaintParts.Background | DataGridViewPaintParts.SelectionBackground);
                         e.Paint(e.ClipBounds, paintPart);
+                        e.Handled = true;
                     }
                 }
             }

@@ -322,6 +322,7 @@ namespace SportsDriveRecorder
                             int iver3 = fv.FilePrivatePart;
                             int iver4 = fv.FileBuildPart;
                             string reg = (string)rkey.GetValue("");
+                            rkey.Close();
                             if (!System.IO.File.Exists(reg))
                             {
                                 Properties.Settings.Default.axInstalled = false;
@@ -417,11 +418,14 @@ namespace SportsDriveRecorder
                         var ver = string.Format("{0}.{1}.{2}.{3}", AppUtil.FileVerInfo.FileMajorPart, AppUtil.FileVerInfo.FileMinorPart, AppUtil.FileVerInfo.FileBuildPart, AppUtil.FileVerInfo.FilePrivatePart);
                         Properties.Settings.Default.version = ver;
                     }
+                    p.Dispose();
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Loggers log = new Loggers();
+                log.Warn(string.Format("{0} 警告内容:{1}", Loggers.GetMethodName(), ex.Message));
+                log.Debug(ex);
             }
 
             VersionCheck verCheck = new VersionCheck();

@@ -41,6 +41,9 @@ namespace SportsDriveRecorder.Tests
                 Assert.Equal(new[] { MoveProtectInfo.DetectStatus.G, MoveProtectInfo.DetectStatus.SW }, card.MoveProtectList.Select(i => i.Detect).ToArray());
                 Assert.Same(second, card.MoveProtectList[0].EventChapter);
                 Assert.Same(card.TripList[1].ChapterDataList[0], card.MoveProtectList[1].EventChapter);
+                // speeds keep their tenths
+                Assert.Equal(24.9, second.VrecMoveManagerInfo.Speed, 6);
+                Assert.Equal(25.9, card.MoveProtectList[0].Speed, 6);
             }
         }
 
@@ -125,8 +128,10 @@ namespace SportsDriveRecorder.Tests
             using (CardData card = Open())
             {
                 string dir = TestData.NewFolder();
-                KmlUtil.ExportKmz(card.TripList[0].ChapterDataList, Path.Combine(dir, "trip.kmz"));
-                string kml = ReadKml(Path.Combine(dir, "trip.kmz"));
+                KmlUtil.ExportKmz(card.TripList[0].ChapterDataList, Path.Combine(dir, "trip & more.kmz"));
+                string kml = ReadKml(Path.Combine(dir, "trip & more.kmz"));
+                new System.Xml.XmlDocument().LoadXml(kml);
+                Assert.Contains("<name>trip &amp; more</name>", kml);
                 Assert.Equal(3, CountOf(kml, "<Point>"));
                 // 120 frames less the 20 without a position
                 Assert.Equal(100, CountOf(kml, "<gx:coord>"));
@@ -139,6 +144,14 @@ namespace SportsDriveRecorder.Tests
                 kml = ReadKml(Path.Combine(dir, "event.kmz"));
                 Assert.Equal(1, CountOf(kml, "<Point>"));
                 Assert.Contains("イベント", kml);
+            }
+
+            // a recording without data frames gives a track without points
+            using (CardData card = new CardData(Path.Combine(SampleCard.Root, "REC0001.DAT"), false))
+            {
+                string kmz = Path.Combine(TestData.NewFolder(), "rec.kmz");
+                KmlUtil.ExportKmz(card.TripList[0].ChapterDataList, kmz);
+                Assert.Equal(0, CountOf(ReadKml(kmz), "<gx:coord>"));
             }
         }
 

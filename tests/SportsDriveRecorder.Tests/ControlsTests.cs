@@ -28,6 +28,21 @@ namespace SportsDriveRecorder.Tests
         }
 
         [Fact]
+        public void ScaleImageStretchesTheColumnAtTheWidenPosition()
+        {
+            using (Bitmap src = new Bitmap(3, 1))
+            {
+                src.SetPixel(0, 0, Color.Red); src.SetPixel(1, 0, Color.Lime); src.SetPixel(2, 0, Color.Blue);
+                using (Bitmap wide = SportsDriveRecorder.Util.ImageUtil.ScaleImage(src, new Size(9, 1), 0, 0))
+                {
+                    // the stretched band starts at x 0 (libgdiplus draws a one-pixel source unstretched)
+                    Assert.Equal(Color.Red.ToArgb(), wide.GetPixel(0, 0).ToArgb());
+                    Assert.Equal(Color.Blue.ToArgb(), wide.GetPixel(8, 0).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
         public void ThePlayBarRunsThroughTheChaptersAndGivesTheCutRange()
         {
             using (CardData card = new CardData(Path.Combine(SampleCard.Root, "MOVE"), false))

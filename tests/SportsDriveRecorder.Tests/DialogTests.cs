@@ -202,6 +202,16 @@ namespace SportsDriveRecorder.Tests
                 Assert.Equal(DataLibrary.IOUtil.GetDirectories(backupRoot)[0], select.SelectBackupPath);
             }
             Directory.Delete(backupRoot, true);
+
+            // 選べるフォルダーが無い時の OK は警告だけで閉じない
+            using (var answerer = new MessageBoxAnswerer())
+            using (var select = new BackupFolderSelectDialog { PathBackup = TestData.NewFolder() })
+            {
+                select.Show();
+                Field<Button>(select, "btnOk").PerformClick();
+                Assert.NotEqual(DialogResult.OK, select.DialogResult);
+                Assert.Equal(new[] { "警告" }, answerer.Captions);
+            }
         }
 
         [Fact]

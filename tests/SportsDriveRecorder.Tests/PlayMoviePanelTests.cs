@@ -47,6 +47,14 @@ namespace SportsDriveRecorder.Tests
                 panel.ValueChanged += (s, e) => valueChanged++;
                 panel.IndexChanged += (s, e) => indexChanged++;
 
+                // the volume slider's first step is -30 dB and its last 0 dB (1/100 dB)
+                object movie = typeof(PlayMoviePanel).GetField("playMovie", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+                Func<object> volume = () => typeof(PlayMovieControl).GetField("volume", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(movie);
+                panel.Volume = 1;
+                Assert.Equal(-3000, volume());
+                panel.Volume = 15;
+                Assert.Equal(-200, volume());
+
                 panel.SetContents(card, chapters, first - 500);
                 Assert.Equal(first - 500, panel.Value);
                 panel.Play();

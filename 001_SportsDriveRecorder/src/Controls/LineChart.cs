@@ -999,6 +999,7 @@ namespace SportsDriveRecorder.Controls
                         StringFormat vsf = new StringFormat();
                         vsf.FormatFlags = StringFormatFlags.DirectionVertical;
                         imgAxisGraph.DrawString(LEGEND_KMH, this.fontSpeed, brushPlotVColor, 2f + this.chart.X + this.chart.Width + spSizeLabel.Width, this.chart.Y + (this.chart.Height - spSizeZero.Width) / 2, vsf);
+                        vsf.Dispose();
                         imgAxisGraph.DrawString(timeStr, this.fontTime, brush, 2f + this.chart.X + this.chart.Width + 10, this.chart.Y + this.chart.Height + 10);
                         //y軸目盛
                         SizeF gSizeMax = imgAxisGraph.MeasureString("+" + maximum.ToString("f2").Replace("-", "- "), this.fontG);

@@ -754,7 +754,7 @@ namespace SportsDriveRecorder.Controls
                 else
                 {
                     double wk = 3000.0 / (double)(this.trcVolume.MaxValue - (this.trcVolume.MinValue + 1.0M));
-                    playMovie.Volume = (int)((double)this.trcVolume.Value * wk) + (-3000);
+                    playMovie.Volume = (int)((double)(this.trcVolume.Value - (this.trcVolume.MinValue + 1.0M)) * wk) + (-3000);
                 }
             }
             catch (Exception ex)

@@ -174,6 +174,7 @@ namespace SportsDriveRecorder.Dialogs
 				{
 					MessageBox.Show(this, "バックアップが完了しました。", "情報", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 				}
+				dialog.Dispose();
 			}
 			catch (Exception error)
 			{

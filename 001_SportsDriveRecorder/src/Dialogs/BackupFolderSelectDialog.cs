@@ -101,6 +101,13 @@ namespace SportsDriveRecorder.Dialogs
             }
             else
             {
+                if (this.cmbFolders.SelectedValue == null)
+                {
+                    MessageBox.Show(this, "フォルダーを選択してください。",
+                        "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+
 				// ラップリセット、スタート時間情報リセット
 				if (this.frmMain != null)
 				{
@@ -130,7 +137,7 @@ namespace SportsDriveRecorder.Dialogs
                 string fileName = Path.GetFileName(dir);
                 this.tblFolders.Rows.Add(fileName, dir);
             }
-            // Mono のバインドでは行を足しても未選択のままになることがあるため先頭を選ぶ (未選択の OK は SelectBackupPath で落ちる)
+            // Mono のバインドでは行を足しても未選択のままになることがあるため先頭を選ぶ (未選択のままの OK は警告になる)
             if (this.cmbFolders.Items.Count > 0) { this.cmbFolders.SelectedIndex = 0; }
         }
 

@@ -274,10 +274,12 @@ namespace SportsDriveRecorder.Dialogs
 
                     if (bwa.IsFolderDelete)
                     {
+                        progressDialog.Dispose();
                         this.DialogResult = DialogResult.OK;
                         return;
                     }
                 }
+                progressDialog.Dispose();
 
                 this.Init();
 
@@ -635,6 +637,10 @@ namespace SportsDriveRecorder.Dialogs
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (this.cardData != null))
+            {
+                this.cardData.Dispose();
             }
             base.Dispose(disposing);
         }

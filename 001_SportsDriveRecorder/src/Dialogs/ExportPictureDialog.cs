@@ -178,7 +178,7 @@ namespace SportsDriveRecorder.Dialogs
             string fileName;
             // PathExport is split so that its directory can seed the save dialog.
             FileUtil.GetFileName(this.pathExport, out dirName, out fileName);
-            this.saveFileDialog.InitialDirectory =
+            dirName =
                     Directory.Exists(dirName) ? dirName : CommonConst.DIR_PATH_SNAPSHOT;
             this.saveFileDialog.InitialDirectory = dirName;
             // The name box starts empty, and the designer sets DefaultExt to jpg, so a name typed

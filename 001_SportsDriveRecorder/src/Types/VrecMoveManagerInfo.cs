@@ -256,7 +256,7 @@ namespace SportsDriveRecorder.Types
                 }
 
                 //速度
-                speed = DataLibrary.Util.DataUtility.toUShort(data, 12) / 10;
+                speed = DataLibrary.Util.DataUtility.toUShort(data, 12) / 10.0;
 
                 //G X軸
                 UInt32 length = 2;

@@ -531,8 +531,9 @@ namespace SportsDriveRecorder.Util
         public static Image CreateImage(string path)
         {
             Image ret = null;
-            // The file is opened read-only, and its stream is closed before the image is returned.
-            using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read)) { ret = Image.FromStream(stream); }
+            // The file is read whole and closed at once; the image keeps that memory copy as its
+            // stream, which GDI+ needs for as long as the image lives.
+            ret = Image.FromStream(new MemoryStream(File.ReadAllBytes(path)));
             return ret;
         }
 
@@ -549,6 +550,7 @@ namespace SportsDriveRecorder.Util
                 Process app = new Process();
                 app.StartInfo.FileName = path;
                 app.Start();
+                app.Dispose();
             }
         }
 

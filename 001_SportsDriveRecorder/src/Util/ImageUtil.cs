@@ -55,7 +55,7 @@ namespace SportsDriveRecorder.Util
                 using (Graphics g = Graphics.FromImage(dest))
                 {
                     // ズレるピクセルの幅
-                    int stepWidth = (widenX < 0 && widenX >= src.Width ? 0 : 1);
+                    int stepWidth = (widenX < 0 || widenX >= src.Width ? 0 : 1);
                     
                     // div1
                     int srcXPos1 = Math.Max(widenX, 0);
@@ -64,7 +64,7 @@ namespace SportsDriveRecorder.Util
                     int srcWidth3 = src.Width - stepWidth - srcXPos1;
 
                     // div2
-                    if (widenX > 0)
+                    if (stepWidth > 0)
                     {
                         // The middle band is drawn first, and the two 1:1 bands are drawn
                         // afterwards on either side of it.
@@ -123,7 +123,7 @@ namespace SportsDriveRecorder.Util
                 using (Graphics g = Graphics.FromImage(dest))
                 {
                     // ズレるピクセルの幅
-                    int stepHeight = (widenY < 0 && widenY >= src.Height ? 0 : 1);
+                    int stepHeight = (widenY < 0 || widenY >= src.Height ? 0 : 1);
                     
                     // div1
                     int srcYPos1 = Math.Max(widenY, 0);

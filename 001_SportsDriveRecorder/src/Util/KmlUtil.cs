@@ -184,7 +184,8 @@ namespace SportsDriveRecorder.Util
 
             foreach (ChapterData chapter in chpList)
             {
-                VideoFrame wFrame = chapter.GetPictureData(true).Video.GetCameraFrames( 0 ).First().Value;
+                VideoFrame wFrame = chapter.GetPictureData(true).Video.GetCameraFrames( 0 ).FirstOrDefault().Value;
+                if (wFrame == null) { continue; }
                 PlacemarkData placemarkData = CreatePlacemarkData(wFrame.Time, wFrame.PosWest, wFrame.Longitude,	
                     wFrame.PosSouth, wFrame.Latitude);
                 if (placemarkData != null)
@@ -212,11 +213,11 @@ namespace SportsDriveRecorder.Util
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat($"{GEARTH_NAME_TRIP}<br><br>");
 
-            if (chpList.First().GetPictureData(true).Video.GetCameraFrames( 0 ).First().Value is VideoFrame item1)
+            if (chpList.First().GetPictureData(true).Video.GetCameraFrames( 0 ).FirstOrDefault().Value is VideoFrame item1)
             {
                 sb.AppendFormat("記録開始日時<br>{0}<br>", item1.Time.ToString(@"yyyy-MM-dd HH:mm:ss"));
             }
-            if (chpList.Last().GetPictureData(true).Video.GetCameraFrames( 0 ).Last().Value is VideoFrame item2)
+            if (chpList.Last().GetPictureData(true).Video.GetCameraFrames( 0 ).LastOrDefault().Value is VideoFrame item2)
             {
                 sb.AppendFormat("記録終了日時<br>{0}<br>", item2.Time.ToString(@"yyyy-MM-dd HH:mm:ss"));
             }
@@ -396,7 +397,7 @@ namespace SportsDriveRecorder.Util
                 return result;
             }
 
-            string wSetName = xmlData.Name;
+            string wSetName = System.Security.SecurityElement.Escape(xmlData.Name);
             string wSetStyle = FORMAT_STYLE;
             string wSetFolder = string.Empty;
 
@@ -645,7 +646,7 @@ namespace SportsDriveRecorder.Util
                 double range;
                 double distanceX = longitudeMax - longitudeMin;
                 double distanceY = latitudeMax - latitudeMin;
-                double distanceYmeter = distanceY * 170000;  // 緯度の１度＝170km
+                double distanceYmeter = distanceY * 111000;  // 緯度の１度＝111km
 
                 // This equation takes eatch range and convert it to meters
                 double distanceXmeter =
