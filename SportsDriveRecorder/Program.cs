@@ -81,15 +81,15 @@ namespace SportsDriveRecorder
         /// plus the full exception at debug level. Then it shows the message and ends the
         /// application.
         /// </summary>
-        private static void Application_ThreadException(object sender, ThreadExceptionEventArgs ex)
+        private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
             DataLibrary.Util.Loggers log = new DataLibrary.Util.Loggers();
-            string targetName = ex.Exception.TargetSite == null ? "" : ex.Exception.TargetSite.Name;
-            string exMessage = ex.Exception.Message == null ? "" : ex.Exception.Message;
+            string targetName = e.Exception.TargetSite == null ? "" : e.Exception.TargetSite.Name;
+            string exMessage = e.Exception.Message == null ? "" : e.Exception.Message;
             log.Error(string.Format("{0} エラー内容:{1}", targetName, exMessage));
-            log.Debug(ex.Exception);
+            log.Debug(e.Exception);
 
-            MessageBox.Show(ex.Exception.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+            MessageBox.Show(e.Exception.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             Application.Exit();
         }
 

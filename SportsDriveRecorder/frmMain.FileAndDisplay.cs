@@ -72,8 +72,8 @@ namespace SportsDriveRecorder
                 List<ChapterData> chpList;
                 int startSTS;
                 int endSTS;
-                int peakSTS;
-                cardData.GetEventChapter(playMoviePanel.ProtectInfo, out chpList, out peakSTS, out startSTS, out endSTS);
+                int eventSTS;
+                cardData.GetEventChapter(playMoviePanel.ProtectInfo, out chpList, out eventSTS, out startSTS, out endSTS);
                 DrawPolylineEvent(chpList, startSTS, endSTS);
             }
         }
@@ -625,16 +625,16 @@ namespace SportsDriveRecorder
             else
             {
                 VideoFrame frame = PictureDataUtil.GetCameraFrame(playMoviePanel.ChapterDataList, playMoviePanel.Value);
-                VideoFrame pf = null;
+                VideoFrame lastEnabledFrame = null;
                 try
                 {
                     List<int> listFrameNumber = playMoviePanel.CurrentPictureData.Video.GetCameraFrames()
-                        .Where(info => (info.Key <= playMoviePanel.CurrentFrame) && (info.Value.Ex.IsFrameEnable))
+                        .Where(IsEnabledFrameUntilCurrent)
                         .Select(info => info.Key).ToList();
 
                     if (listFrameNumber.Count > 0)
                     {
-                        pf = playMoviePanel.CurrentPictureData.Video.GetCameraFrames()[listFrameNumber.Max()];
+                        lastEnabledFrame = playMoviePanel.CurrentPictureData.Video.GetCameraFrames()[listFrameNumber.Max()];
                     }
                 }
                 catch (Exception)
@@ -645,11 +645,11 @@ namespace SportsDriveRecorder
                 bool isGps = false;
 
                 // 座標が0でないVF決定
-                if (pf != null && (pf.Longitude != 0 || pf.Latitude != 0))
+                if (lastEnabledFrame != null && (lastEnabledFrame.Longitude != 0 || lastEnabledFrame.Latitude != 0))
                 {
-                    mapPos = MemoryCardUtil.ConvStringCoordJ2W(pf.PosWest, (pf.Longitude / 100), pf.PosSouth, (pf.Latitude / 100));
-                    iconId = pf.Ex.Direction;
-                    isGps = pf.GPS;
+                    mapPos = MemoryCardUtil.ConvStringCoordJ2W(lastEnabledFrame.PosWest, (lastEnabledFrame.Longitude / 100), lastEnabledFrame.PosSouth, (lastEnabledFrame.Latitude / 100));
+                    iconId = lastEnabledFrame.Ex.Direction;
+                    isGps = lastEnabledFrame.GPS;
                 }
                 else
                 {
@@ -659,10 +659,10 @@ namespace SportsDriveRecorder
                         PictureData pd = cd.GetPictureData(false);
                         if (pd != null)
                         {
-                            VideoFrame checkPf = pd.Video.GetCameraFrames(0, pd.GetFrameTimeSpan, true);
-                            if (checkPf.Longitude != 0 || checkPf.Latitude != 0)
+                            VideoFrame checkFrame = pd.Video.GetCameraFrames(0, pd.GetFrameTimeSpan, true);
+                            if (checkFrame.Longitude != 0 || checkFrame.Latitude != 0)
                             {
-                                mapPos = MemoryCardUtil.ConvStringCoordJ2W(checkPf.PosWest, (checkPf.Longitude / 100), checkPf.PosSouth, (checkPf.Latitude / 100));
+                                mapPos = MemoryCardUtil.ConvStringCoordJ2W(checkFrame.PosWest, (checkFrame.Longitude / 100), checkFrame.PosSouth, (checkFrame.Latitude / 100));
                                 break;
                             }
                         }
@@ -680,11 +680,11 @@ namespace SportsDriveRecorder
                             VrecMoveManagerInfo vrec = cd.VrecMoveManagerInfo;
                             if (vrec == null)
                             {
-                                VideoFrame checkPf = cd.GetPictureData(true).Video.GetCameraFrames(0, 0, false);
-                                posWest = checkPf.PosWest;
-                                longitude = checkPf.Longitude;
-                                posSouth = checkPf.PosSouth;
-                                latitude = checkPf.Latitude;
+                                VideoFrame checkFrame = cd.GetPictureData(true).Video.GetCameraFrames(0, 0, false);
+                                posWest = checkFrame.PosWest;
+                                longitude = checkFrame.Longitude;
+                                posSouth = checkFrame.PosSouth;
+                                latitude = checkFrame.Latitude;
                             }
                             else
                             {

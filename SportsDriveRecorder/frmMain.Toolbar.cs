@@ -277,14 +277,14 @@ namespace SportsDriveRecorder
 
             // ★1秒未満時は1秒切り取りを行なう
             // 入力チャプター情報
-            int sChap = playMoviePanel.ChapterDataList[startChapterNum].FrameTimeSpan;
-            int eChap = playMoviePanel.ChapterDataList[endChapterNum].FrameTimeSpan;
+            int startChapterLength = playMoviePanel.ChapterDataList[startChapterNum].FrameTimeSpan;
+            int endChapterLength = playMoviePanel.ChapterDataList[endChapterNum].FrameTimeSpan;
 
             // 切取り開始が1秒未満
-            if (sChap - startChapterFrame < 1100)
+            if (startChapterLength - startChapterFrame < 1100)
             {
                 // 手作業で1秒以上に変更
-                startChapterFrame = Math.Max(0, sChap - 1100);
+                startChapterFrame = Math.Max(0, startChapterLength - 1100);
 
                 // 累算フレームを取得
                 cutStartSumFrame = PictureDataUtil.GetSumFrameTimeSpan(playMoviePanel.ChapterDataList, startChapterNum, startChapterFrame);
@@ -294,7 +294,7 @@ namespace SportsDriveRecorder
             if (endChapterFrame < 1100)
             {
                 // 手作業で1秒以上に変更
-                endChapterFrame = Math.Min(1100, eChap);
+                endChapterFrame = Math.Min(1100, endChapterLength);
 
                 // 累算フレームを取得
                 cutEndSumFrame = PictureDataUtil.GetSumFrameTimeSpan(playMoviePanel.ChapterDataList, endChapterNum, endChapterFrame);
@@ -421,13 +421,13 @@ namespace SportsDriveRecorder
                         if (chapterNum == startChapterNum)
                         {
                             // 動画保存時の時間
-                            saveStartTime = (int)PictureDataUtil.GetMovieTimeStamp(playMoviePanel.ChapterDataList, cutStartSumFrame);
+                            saveStartTime = PictureDataUtil.GetMovieTimeStamp(playMoviePanel.ChapterDataList, cutStartSumFrame);
                         }
                         int? saveStopTime = null;
                         if (chapterNum == endChapterNum)
                         {
                             // 動画保存時の時間
-                            saveStopTime = (int)PictureDataUtil.GetMovieTimeStamp(playMoviePanel.ChapterDataList, cutEndSumFrame);
+                            saveStopTime = PictureDataUtil.GetMovieTimeStamp(playMoviePanel.ChapterDataList, cutEndSumFrame);
                         }
 
                         // ムービーの保存時に使用するパス
@@ -875,11 +875,11 @@ namespace SportsDriveRecorder
 
                             // イベント情報からチャプター情報を取得
                             List<ChapterData> chapterDataList;
-                            int eventTime, driveIntervalFrame, eventIntervalFrame;
-                            cardData.GetEventChapter(moveProtectInfo, out chapterDataList, out eventTime, out driveIntervalFrame, out eventIntervalFrame);
+                            int eventSTS, startSTS, endSTS;
+                            cardData.GetEventChapter(moveProtectInfo, out chapterDataList, out eventSTS, out startSTS, out endSTS);
 
                             // Kml出力
-                            KmlUtil.ExportKmz(chapterDataList, driveIntervalFrame, eventIntervalFrame, moveProtectInfo, filePath);
+                            KmlUtil.ExportKmz(chapterDataList, startSTS, endSTS, moveProtectInfo, filePath);
                         }
                         else
                         {
@@ -912,7 +912,7 @@ namespace SportsDriveRecorder
         // Gmap マーカークリック時
         private void webMapControl_MarkerClick(object sender, MapEventArgs e)
         {
-            bool tmpLoding = isLoading;
+            bool isLoadingBackup = isLoading;
             isLoading = true;
 
             try
@@ -930,7 +930,7 @@ namespace SportsDriveRecorder
                         {
                             if (0 <= e.ChapterIndex && e.ChapterIndex < dgvChapter.Rows.Count)
                             {
-                                notifyTabInfo("C", e.ChapterIndex);
+                                notifyTabInfo(TABID_CHAPTER, e.ChapterIndex);
                             }
                         }
                         else if (!ChangeRecSelectRow(e.TripIndex, e.ChapterIndex))
@@ -969,7 +969,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                isLoading = tmpLoding;
+                isLoading = isLoadingBackup;
             }
         }
 

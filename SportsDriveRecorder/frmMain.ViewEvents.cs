@@ -552,16 +552,16 @@ namespace SportsDriveRecorder
             {
                 var maxG = circleChart.MaxG;
                 maxG += 0.5;
-                if (maxG > 3.0)
+                if (maxG > CIRCLE_MAX_G)
                 {
-                    maxG = 0.5;
+                    maxG = CIRCLE_MIN_G;
                 }
-                Image lowImage;
-                Image higImage;
-                GetMaxGImage(maxG, out lowImage, out higImage);
+                Image img;
+                Image imgPushed;
+                GetMaxGImage(maxG, out img, out imgPushed);
                 circleChart.MaxG = maxG;
-                btnMaxG.Image = lowImage;
-                btnMaxG.ImagePushed = higImage;
+                btnMaxG.Image = img;
+                btnMaxG.ImagePushed = imgPushed;
                 Properties.Settings.Default.dispMaxG = maxG;
             }
             catch (Exception ex)
@@ -597,16 +597,14 @@ namespace SportsDriveRecorder
                 {
                     return;
                 }
-                var result = ChangeRecSelectRow(rowIndex, 0);
-                if (result)
+                if (ChangeRecSelectRow(rowIndex, 0))
                 {
                     var row = (DataRowView)dgvRec.CurrentRow.DataBoundItem;
                     if (row.Row[this.colRecThumb] == DBNull.Value)
                     {
                         try
                         {
-                            string tmpFn = cardData.TripList[rowIndex].ChapterDataList.First().GetPathThumbnail(true);
-                            row.Row[this.colRecThumb] = FileUtil.CreateImage(tmpFn);
+                            row.Row[this.colRecThumb] = FileUtil.CreateImage(cardData.TripList[rowIndex].ChapterDataList.First().GetPathThumbnail(true));
                         }
                         catch (Exception ex)
                         {
@@ -656,8 +654,7 @@ namespace SportsDriveRecorder
                 {
                     try
                     {
-                        string tmpFn = chapterData.GetPathThumbnail(true);
-                        row.Row[this.colChapterThumb] = FileUtil.CreateImage(tmpFn);
+                        row.Row[this.colChapterThumb] = FileUtil.CreateImage(chapterData.GetPathThumbnail(true));
                     }
                     catch (Exception ex)
                     {
@@ -666,7 +663,7 @@ namespace SportsDriveRecorder
                 }
                 if (playMoviePanel.PlayType == CommonConst.PlayType.Movie && playMoviePanel.ChapterDataList.Count > 0)
                 {
-                    notifyTabInfo("C", idx);
+                    notifyTabInfo(TABID_CHAPTER, idx);
 
                     if (stopWatchDialog.Status == StopWatchStatus.Start ||
                         playMoviePanel.SelectFrame == true)
@@ -802,7 +799,7 @@ namespace SportsDriveRecorder
                     webMapForm = new CustomDialog();
                     webMapForm.Title = "";
                     webMapForm.TitleImage = Properties.Resources.parts_map_obi_moji;
-                    webMapForm.TitleBackgroundImage = (Bitmap)Properties.Resources.parts_map_obi_kahen;
+                    webMapForm.TitleBackgroundImage = Properties.Resources.parts_map_obi_kahen;
                     webMapForm.BtnCloseVisible = false;
                     webMapForm.AutoScaleMode = AutoScaleMode;
                     webMapForm.ClientSize = new Size(this.pnlMap.Width - borderSize.Width, this.pnlMap.Height - borderSize.Height);

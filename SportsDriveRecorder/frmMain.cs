@@ -304,58 +304,58 @@ namespace SportsDriveRecorder
                 string pathTmp = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
                 if (arch == null || arch == "x86")
                 {
-                    string arch2 = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432");
-                    if (arch2 == null || arch2 == "x86")
+                    string archWow6432 = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432");
+                    if (archWow6432 == null || archWow6432 == "x86")
                     {
                         x86 = true;
-                        Microsoft.Win32.RegistryKey rkey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"CLSID\{EE30215D-164F-4A92-A4EB-9D4C13390F9F}\InprocServer32", false);
+                        Microsoft.Win32.RegistryKey inprocServerKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"CLSID\{EE30215D-164F-4A92-A4EB-9D4C13390F9F}\InprocServer32", false);
                         // インストールされていない場合はnull
-                        if (rkey == null)
+                        if (inprocServerKey == null)
                         {
                             Properties.Settings.Default.axInstalled = false;
                         }
                         else
                         {
                             FileVersionInfo fv = FileVersionInfo.GetVersionInfo(System.IO.Path.Combine(Directory.GetParent(pathTmp).ToString(), @"Codec\x86\LAVFilters\LAVVideo.ax"));
-                            int iver1 = fv.FileMajorPart;
-                            int iver2 = fv.FileMinorPart;
-                            int iver3 = fv.FilePrivatePart;
-                            int iver4 = fv.FileBuildPart;
-                            string reg = (string)rkey.GetValue("");
-                            rkey.Close();
-                            if (!System.IO.File.Exists(reg))
+                            int bundledMajor = fv.FileMajorPart;
+                            int bundledMinor = fv.FileMinorPart;
+                            int bundledPrivate = fv.FilePrivatePart;
+                            int bundledBuild = fv.FileBuildPart;
+                            string registeredFilterPath = (string)inprocServerKey.GetValue("");
+                            inprocServerKey.Close();
+                            if (!System.IO.File.Exists(registeredFilterPath))
                             {
                                 Properties.Settings.Default.axInstalled = false;
                             }
                             else
                             {
-                                FileVersionInfo fv2 = FileVersionInfo.GetVersionInfo(reg);
-                                int iver21 = fv2.FileMajorPart;
-                                int iver22 = fv2.FileMinorPart;
-                                int iver23 = fv2.FilePrivatePart;
-                                int iver24 = fv2.FileBuildPart;
-                                if (iver21 == iver1)
+                                FileVersionInfo fv2 = FileVersionInfo.GetVersionInfo(registeredFilterPath);
+                                int installedMajor = fv2.FileMajorPart;
+                                int installedMinor = fv2.FileMinorPart;
+                                int installedPrivate = fv2.FilePrivatePart;
+                                int installedBuild = fv2.FileBuildPart;
+                                if (installedMajor == bundledMajor)
                                 {
-                                    if (iver22 == iver2)
+                                    if (installedMinor == bundledMinor)
                                     {
-                                        if (iver24 == iver4)
+                                        if (installedBuild == bundledBuild)
                                         {
-                                            if (iver23 < iver3)
+                                            if (installedPrivate < bundledPrivate)
                                             {
                                                 Properties.Settings.Default.axInstalled = false;
                                             }
                                         }
-                                        else if (iver24 < iver4)
+                                        else if (installedBuild < bundledBuild)
                                         {
                                             Properties.Settings.Default.axInstalled = false;
                                         }
                                     }
-                                    else if (iver22 < iver2)
+                                    else if (installedMinor < bundledMinor)
                                     {
                                         Properties.Settings.Default.axInstalled = false;
                                     }
                                 }
-                                else if (iver21 < iver1)
+                                else if (installedMajor < bundledMajor)
                                 {
                                     Properties.Settings.Default.axInstalled = false;
                                 }
@@ -382,21 +382,21 @@ namespace SportsDriveRecorder
                     pathTmp = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), @"setup64.bat");
                 }
 
-                int iver1_ = 0;
-                int iver2_ = 0;
-                int iver3_ = 0;
-                int iver4_ = 0;
+                int savedMajor = 0;
+                int savedMinor = 0;
+                int savedBuild = 0;
+                int savedPrivate = 0;
                 var verOld = Properties.Settings.Default.version;
                 if (!string.IsNullOrEmpty(verOld))
                 {
                     string[] arrVer = verOld.Split('.');
-                    iver1_ = (arrVer.Length > 0) ? int.Parse(arrVer[0]) : 0;
-                    iver2_ = (arrVer.Length > 1) ? int.Parse(arrVer[1]) : 0;
-                    iver3_ = (arrVer.Length > 2) ? int.Parse(arrVer[2]) : 0;
-                    iver4_ = (arrVer.Length > 3) ? int.Parse(arrVer[3]) : 0;
+                    savedMajor = (arrVer.Length > 0) ? int.Parse(arrVer[0]) : 0;
+                    savedMinor = (arrVer.Length > 1) ? int.Parse(arrVer[1]) : 0;
+                    savedBuild = (arrVer.Length > 2) ? int.Parse(arrVer[2]) : 0;
+                    savedPrivate = (arrVer.Length > 3) ? int.Parse(arrVer[3]) : 0;
                 }
-                if (AppUtil.FileVerInfo.FileMajorPart != iver1_ || AppUtil.FileVerInfo.FileMinorPart != iver2_
-                    || AppUtil.FileVerInfo.FileBuildPart != iver3_ || AppUtil.FileVerInfo.FilePrivatePart != iver4_)
+                if (AppUtil.FileVerInfo.FileMajorPart != savedMajor || AppUtil.FileVerInfo.FileMinorPart != savedMinor
+                    || AppUtil.FileVerInfo.FileBuildPart != savedBuild || AppUtil.FileVerInfo.FilePrivatePart != savedPrivate)
                 {
                     Properties.Settings.Default.axInstalled = false;
                 }
@@ -415,8 +415,7 @@ namespace SportsDriveRecorder
                     if (p.ExitCode == 0)
                     {
                         Properties.Settings.Default.axInstalled = true;
-                        var ver = string.Format("{0}.{1}.{2}.{3}", AppUtil.FileVerInfo.FileMajorPart, AppUtil.FileVerInfo.FileMinorPart, AppUtil.FileVerInfo.FileBuildPart, AppUtil.FileVerInfo.FilePrivatePart);
-                        Properties.Settings.Default.version = ver;
+                        Properties.Settings.Default.version = string.Format("{0}.{1}.{2}.{3}", AppUtil.FileVerInfo.FileMajorPart, AppUtil.FileVerInfo.FileMinorPart, AppUtil.FileVerInfo.FileBuildPart, AppUtil.FileVerInfo.FilePrivatePart);
                     }
                     p.Dispose();
                 }
@@ -550,9 +549,9 @@ namespace SportsDriveRecorder
             }
             catch (Exception ex)
             {
-                Loggers l = new Loggers();
-                l.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
-                l.Debug(ex);
+                Loggers logger = new Loggers();
+                logger.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
+                logger.Debug(ex);
                 MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning,
                     MessageBoxDefaultButton.Button1);
             }
@@ -590,9 +589,9 @@ namespace SportsDriveRecorder
             }
             catch (Exception ex)
             {
-                Loggers l = new Loggers();
-                l.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
-                l.Debug(ex);
+                Loggers logger = new Loggers();
+                logger.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
+                logger.Debug(ex);
                 MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning,
                     MessageBoxDefaultButton.Button1);
             }
@@ -628,9 +627,9 @@ namespace SportsDriveRecorder
             }
             catch (Exception ex)
             {
-                Loggers l = new Loggers();
-                l.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
-                l.Debug(ex);
+                Loggers logger = new Loggers();
+                logger.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
+                logger.Debug(ex);
                 MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning,
                     MessageBoxDefaultButton.Button1);
             }
@@ -673,9 +672,9 @@ namespace SportsDriveRecorder
             }
             catch (Exception ex)
             {
-                Loggers l = new Loggers();
-                l.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
-                l.Debug(ex);
+                Loggers logger = new Loggers();
+                logger.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
+                logger.Debug(ex);
                 MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning,
                     MessageBoxDefaultButton.Button1);
             }
@@ -723,9 +722,9 @@ namespace SportsDriveRecorder
             }
             catch (Exception ex)
             {
-                Loggers l = new Loggers();
-                l.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
-                l.Debug(ex);
+                Loggers logger = new Loggers();
+                logger.Warn($"{Loggers.GetMethodName()} 警告内容:{ex.Message}");
+                logger.Debug(ex);
                 MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning,
                     MessageBoxDefaultButton.Button1);
             }
