@@ -82,8 +82,7 @@ namespace SportsDriveRecorder.Dialogs
 					prctFileSize = fInfo.Length;
 				}
 
-				bool isVisible = true;
-				dgvBackup.EventVisible = isVisible;
+				dgvBackup.EventVisible = true;
 
 				UpdateFreeDriveSize();
 				UpdateFileSize();
@@ -202,7 +201,7 @@ namespace SportsDriveRecorder.Dialogs
 
 			BackgroundWorker worker = (BackgroundWorker)sender;
 
-			double i = 0;
+			double doneCount = 0;
 
 			e.Result = null;
 
@@ -237,10 +236,10 @@ namespace SportsDriveRecorder.Dialogs
 			}
 
 			// 処理中の一時的に保存るファイルを設定
-			foreach (string temp in srcPathList)
+			foreach (string srcPath in srcPathList)
 			{
 				// ファイルをコピーするパスを取得
-				string savePath = temp.Replace(srcTopPath, arg.DestDirPath);
+				string savePath = srcPath.Replace(srcTopPath, arg.DestDirPath);
 				if (!File.Exists(savePath))
 				{
 					tempFilePathList.Add(savePath);
@@ -272,7 +271,7 @@ namespace SportsDriveRecorder.Dialogs
 					IOUtil.CopyFile(srcFilePath, destFilePath);
 
 					// 進捗状況を報告する
-					worker.ReportProgress((int)(++i / srcNum * 100), "ファイルをバックアップしています。");
+					worker.ReportProgress((int)(++doneCount / srcNum * 100), "ファイルをバックアップしています。");
 				}
 			}
 			catch
@@ -440,12 +439,12 @@ namespace SportsDriveRecorder.Dialogs
 			lblFileSize.Text = GetCapacityString(backupFileSize);
 		}
 
-		private string GetCapacityString(long n)
+		private string GetCapacityString(long bytes)
 		{
 			string ret = "";
-			if (n >= 0)
+			if (bytes >= 0)
 			{
-				ret = string.Format("{0} MB", (Math.Floor(n / 1048576.0 * 100) / 100).ToString("#,##0.0"));
+				ret = string.Format("{0} MB", (Math.Floor(bytes / 1048576.0 * 100) / 100).ToString("#,##0.0"));
 			}
 			return ret;
 		}

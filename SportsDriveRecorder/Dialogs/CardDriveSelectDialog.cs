@@ -69,10 +69,10 @@ namespace SportsDriveRecorder.Dialogs
         {
             foreach (string line in File.ReadAllLines("/proc/mounts"))
             {
-                string[] f = line.Split(' ');
-                if (f.Length > 2 && f[1].Replace("\\040", " ") == root)
+                string[] fields = line.Split(' ');
+                if (fields.Length > 2 && fields[1].Replace("\\040", " ") == root)
                 {
-                    return f[2] == "fuseblk" || f[2].EndsWith("fat", StringComparison.Ordinal);
+                    return fields[2] == "fuseblk" || fields[2].EndsWith("fat", StringComparison.Ordinal);
                 }
             }
             return false;

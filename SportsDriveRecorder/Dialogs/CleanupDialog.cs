@@ -438,17 +438,17 @@ namespace SportsDriveRecorder.Dialogs
         /// <summary>
         /// メガバイトに変換して容量を返す
         /// </summary>
-        /// <param name="n">バイト数</param>
+        /// <param name="bytes">バイト数</param>
         /// <returns>容量</returns>
-        private string GetCapacityString(long n)
+        private string GetCapacityString(long bytes)
         {
-            if (n < 0)
+            if (bytes < 0)
             {
                 return "";
             }
             else
             {
-                return string.Format("{0} MB", (Math.Floor((double)n / 1048576 * 100d) / 100d).ToString("#,##0.0"));
+                return string.Format("{0} MB", (Math.Floor((double)bytes / 1048576 * 100d) / 100d).ToString("#,##0.0"));
             }
         }
         #endregion
@@ -547,7 +547,7 @@ namespace SportsDriveRecorder.Dialogs
             else
             {
                 string message = "\"{0}\"は削除できません。\n再試行する前に、使用しているプログラムを閉じてください。";
-                double dbCount = bwa.FilePathList.Count;
+                double totalCount = bwa.FilePathList.Count;
 
                 foreach (string path in bwa.FilePathList)
                 {
@@ -594,7 +594,7 @@ namespace SportsDriveRecorder.Dialogs
                         }
                     }
 
-                    worker.ReportProgress((int)((++doneCount) / dbCount * 100d), "ファイルをクリーンアップしています。");
+                    worker.ReportProgress((int)((++doneCount) / totalCount * 100d), "ファイルをクリーンアップしています。");
                 }
             }
 

@@ -235,7 +235,7 @@ namespace SportsDriveRecorder.Dialogs
                     catch
                     {
                         // Falls back to Id 1, the same default chosen before the read.
-                        cmbQuality.SelectedValue = (int)1;
+                        cmbQuality.SelectedValue = 1;
                     }
                     // REC_SOUND
                     try
@@ -249,7 +249,7 @@ namespace SportsDriveRecorder.Dialogs
                     }
                     catch
                     {
-                        cmbRec.SelectedValue = (int)1;
+                        cmbRec.SelectedValue = 1;
                     }
                     // BUZZ_ACTION
                     try
@@ -262,7 +262,7 @@ namespace SportsDriveRecorder.Dialogs
                     }
                     catch
                     {
-                        cmbBuzzerAction.SelectedValue = (int)1;
+                        cmbBuzzerAction.SelectedValue = 1;
                     }
                     // BUZZ_OPERATION
                     try
@@ -275,7 +275,7 @@ namespace SportsDriveRecorder.Dialogs
                     }
                     catch
                     {
-                        cmbBuzzerOperation.SelectedValue = (int)1;
+                        cmbBuzzerOperation.SelectedValue = 1;
                     }
                     // BUZZ_NOCARD
                     try
@@ -288,7 +288,7 @@ namespace SportsDriveRecorder.Dialogs
                     }
                     catch
                     {
-                        cmbBuzzerNoCard.SelectedValue = (int)1;
+                        cmbBuzzerNoCard.SelectedValue = 1;
                     }
                     // G_GDC_LEVEL
                     try
@@ -320,7 +320,7 @@ namespace SportsDriveRecorder.Dialogs
                     }
                     catch
                     {
-                        cmbGuidanceVolume.SelectedValue = (int)1;
+                        cmbGuidanceVolume.SelectedValue = 1;
                     }
                     // DEVICETYPE
                     int? deviceType = settingInfo.GetDeviceType();
@@ -329,7 +329,7 @@ namespace SportsDriveRecorder.Dialogs
                     {
                         // Disabling the group only blocks editing; the OK handler still writes the
                         // guidance sensitivity and volume from these controls.
-                        if ((int?)CommonConst.DEVICETYPE_ALLINONE == deviceType)
+                        if (CommonConst.DEVICETYPE_ALLINONE == deviceType)
                         {
                             // 一体型を選択した場合はエコガイダンス設定を無効にする
                             grpEcoguidance.Enabled = false;
@@ -417,7 +417,7 @@ namespace SportsDriveRecorder.Dialogs
         private void trcDtlCross_ValueChanged(object sender, EventArgs e)
         {
             // Not inverted: position 25 gives 0.25 G within 0.10–0.50.
-            nmrDtlCrs.Value = (decimal)trcDtlCrs.Value / 100m;
+            nmrDtlCrs.Value = trcDtlCrs.Value / 100m;
         }
         #endregion
 

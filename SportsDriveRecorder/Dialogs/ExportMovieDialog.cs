@@ -153,10 +153,10 @@ namespace SportsDriveRecorder.Dialogs
 
             if (this.chkDatetime.Checked || this.chkSpeed.Checked || this.chkAcceleration.Checked || this.chkPoint.Checked)
             {
-                int sec = this.endSumFrameTS - this.startSumFrameTS;
-                if (sec >= CUTMOVIE_BUSY)
+                int spanMs = this.endSumFrameTS - this.startSumFrameTS;
+                if (spanMs >= CUTMOVIE_BUSY)
                 {
-                    string strTime = ConvMin2Time(sec);
+                    string strTime = ConvMsToTime(spanMs);
 
                     DialogResult ret = MessageBox.Show(this, string.Format("映像切り取り処理に{0}以上かかります。" + Environment.NewLine +
                             "実行してもよろしいですか？", strTime), "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
@@ -178,32 +178,32 @@ namespace SportsDriveRecorder.Dialogs
                 this.pathExport = saveFileDialog.FileName;
 
                 // 残量チェック
-                long freeSize;
+                long exportSize;
                 long outputSize;
-                double intervalHour;
+                double fileCount;
 
                 switch (this.recMode)
                 {
                     case DataLibrary.CommonConst.RecMode.HIGH_QUALITY:
-                        intervalHour = (double)(this.endSumFrameTS - this.startSumFrameTS) / (double)CommonConst.REC_SPAN_HIGH_QUALITY;
+                        fileCount = (double)(this.endSumFrameTS - this.startSumFrameTS) / CommonConst.REC_SPAN_HIGH_QUALITY;
                         break;
                     case DataLibrary.CommonConst.RecMode.LONG:
-                        intervalHour = (double)(this.endSumFrameTS - this.startSumFrameTS) / (double)CommonConst.REC_SPAN_LONG;
+                        fileCount = (double)(this.endSumFrameTS - this.startSumFrameTS) / CommonConst.REC_SPAN_LONG;
                         break;
                     default:
-                        intervalHour = (double)(this.endSumFrameTS - this.startSumFrameTS) / (double)CommonConst.REC_SPAN_NOMAL;
+                        fileCount = (double)(this.endSumFrameTS - this.startSumFrameTS) / CommonConst.REC_SPAN_NOMAL;
                         break;
                 }
 
                 // 端数切り上げ
-                intervalHour = Math.Ceiling(intervalHour);
+                fileCount = Math.Ceiling(fileCount);
                 // 作業用ファイルの分も含めるため、＋１
-                intervalHour += 1;
+                fileCount += 1;
 
-                outputSize = (int)intervalHour * CommonConst.MOVE_FILE_SIZE;
-                freeSize = outputSize - CommonConst.MOVE_FILE_SIZE;
+                outputSize = (int)fileCount * CommonConst.MOVE_FILE_SIZE;
+                exportSize = outputSize - CommonConst.MOVE_FILE_SIZE;
 
-                if ((long)(IOUtil.GetFreeDriveSpace(CommonConst.DIR_PATH_TMP) / 1048576.0) < (outputSize + freeSize))
+                if ((long)(IOUtil.GetFreeDriveSpace(CommonConst.DIR_PATH_TMP) / 1048576.0) < (outputSize + exportSize))
                 {
                     MessageBox.Show(this, "ディスクの空き容量が不足しています。",
                         "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -211,7 +211,7 @@ namespace SportsDriveRecorder.Dialogs
                     return;
                 }
 
-                if ((long)(IOUtil.GetFreeDriveSpace(this.pathExport) / 1048576.0) < freeSize)
+                if ((long)(IOUtil.GetFreeDriveSpace(this.pathExport) / 1048576.0) < exportSize)
                 {
                     MessageBox.Show(this, "ディスクの空き容量が不足しています。",
                         "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -233,21 +233,21 @@ namespace SportsDriveRecorder.Dialogs
             this.DialogResult = DialogResult.Abort;
         }
 
-        private static string ConvMin2Time(int value)
+        private static string ConvMsToTime(int milliseconds)
         {
             string ret = string.Empty;
 
-            int intHour, intMin;
+            int hours, minutes;
 
-            intHour = value / (1000 * 60 * 60);
-            intMin  = (value % (1000 * 60 * 60)) / (1000 * 60);
+            hours = milliseconds / (1000 * 60 * 60);
+            minutes = (milliseconds % (1000 * 60 * 60)) / (1000 * 60);
 
-            if (0 < intHour)
+            if (0 < hours)
             {
-                ret = intHour.ToString() + "時間";
+                ret = hours.ToString() + "時間";
             }
 
-            ret += intMin.ToString() + "分";
+            ret += minutes.ToString() + "分";
 
             return ret;
         }

@@ -90,14 +90,14 @@ namespace SportsDriveRecorder.Dialogs
 		{
 			get
 			{
-				List<int> itemSourceDistribution = new List<int>();
+				List<int> lapPositions = new List<int>();
 
 				foreach(LapInfo li in lapInfoList)
 				{
-					itemSourceDistribution.Add(li.Pos);
+					lapPositions.Add(li.Pos);
 				}
 
-				return (itemSourceDistribution);
+				return (lapPositions);
 			}
 		}
 
@@ -600,9 +600,9 @@ namespace SportsDriveRecorder.Dialogs
 			{
 				int min		= (int)li.LapTimeSpan.TotalMinutes;
 				int sec		= li.LapTimeSpan.Seconds;
-				int milSec	= li.LapTimeSpan.Milliseconds/100;
+				int tenthSec	= li.LapTimeSpan.Milliseconds/100;
 
-				lblTime.Text =  String.Format(FMT_TIME, min, sec, milSec);
+				lblTime.Text =  String.Format(FMT_TIME, min, sec, tenthSec);
 			}
 
 			if (li == null)
