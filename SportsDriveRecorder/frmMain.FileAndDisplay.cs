@@ -659,7 +659,7 @@ namespace SportsDriveRecorder
                         PictureData pd = cd.GetPictureData(false);
                         if (pd != null)
                         {
-                            VideoFrame checkFrame = pd.Video.GetCameraFrames(0, pd.GetFrameTimeSpan, true);
+                            VideoFrame checkFrame = pd.Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT, pd.GetFrameTimeSpan, true);
                             if (checkFrame.Longitude != 0 || checkFrame.Latitude != 0)
                             {
                                 mapPos = MemoryCardUtil.ConvStringCoordJ2W(checkFrame.PosWest, (checkFrame.Longitude / 100), checkFrame.PosSouth, (checkFrame.Latitude / 100));
@@ -680,7 +680,7 @@ namespace SportsDriveRecorder
                             VrecMoveManagerInfo vrec = cd.VrecMoveManagerInfo;
                             if (vrec == null)
                             {
-                                VideoFrame checkFrame = cd.GetPictureData(true).Video.GetCameraFrames(0, 0, false);
+                                VideoFrame checkFrame = cd.GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT, 0, false);
                                 posWest = checkFrame.PosWest;
                                 longitude = checkFrame.Longitude;
                                 posSouth = checkFrame.PosSouth;

@@ -231,7 +231,7 @@ namespace SportsDriveRecorder
         /// <summary>位置のある最初のフレーム (無ければnull)</summary>
         private static VideoFrame FirstFrameWithPosition(ChapterData chapter)
         {
-            foreach (VideoFrame frame in chapter.GetPictureData(true).Video.GetCameraFrames(0).Values)
+            foreach (VideoFrame frame in chapter.GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT).Values)
             {
                 if (frame.Ex.IsFrameEnable && (frame.Longitude != 0 || frame.Latitude != 0))
                 {
@@ -335,7 +335,7 @@ namespace SportsDriveRecorder
             sb.AppendLine("[V4+ Styles]\nFormat: Name, Fontname, Fontsize, PrimaryColour, OutlineColour, BackColour, Bold, Italic, BorderStyle, Outline, Shadow, Alignment, MarginL, MarginR, MarginV");
             sb.AppendLine("Style: Default,DejaVu Sans,18,&H00FFFFFF,&H00000000,&H80000000,0,0,1,2,0,1,12,12,10\n");
             sb.AppendLine("[Events]\nFormat: Layer, Start, End, Style, Text");
-            var frames = new List<KeyValuePair<int, VideoFrame>>(chapter.GetPictureData(true).Video.GetCameraFrames(0));
+            var frames = new List<KeyValuePair<int, VideoFrame>>(chapter.GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT));
             for (int i = 0; i < frames.Count; i++)
             {
                 int end = i + 1 < frames.Count ? frames[i + 1].Key : Math.Max(chapter.FrameTimeSpan, frames[i].Key + 1);

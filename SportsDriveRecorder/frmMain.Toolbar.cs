@@ -312,7 +312,7 @@ namespace SportsDriveRecorder
             logger.Debug("☆☆☆映像切り取り [保存先ファイルをダミーで生成] END");
 
             // 結合先の動画ファイル
-            string margeMoviePath = string.Empty;
+            string mergeMoviePath = string.Empty;
             try
             {
                 // ★userdataブロック部分作成
@@ -469,14 +469,14 @@ namespace SportsDriveRecorder
                     logger.Debug("☆☆☆映像切り取り [字幕付き動画ファイル(切取り済み) 複数ファイル ⇒ 動画結合] START");
 
                     // 結合ファイルの準備
-                    margeMoviePath = FileUtil.CombinePath(CommonConst.DIR_PATH_TMP, Path.GetRandomFileName());
-                    margeMoviePath = Path.ChangeExtension(margeMoviePath, FileUtil.EXTENSION_MP4);
+                    mergeMoviePath = FileUtil.CombinePath(CommonConst.DIR_PATH_TMP, Path.GetRandomFileName());
+                    mergeMoviePath = Path.ChangeExtension(mergeMoviePath, FileUtil.EXTENSION_MP4);
 
                     // プログレスバー更新
                     bw.ReportProgress((int)((++count / maxProgressCount) * 100), "動画を結合しています。");
 
                     // 印付き動画(複数ファイル) ⇒ 結合動画
-                    if (!ffmpegMovieCut.MargeMovie(cutMoviePathList.ToArray(), margeMoviePath))
+                    if (!ffmpegMovieCut.MergeMovie(cutMoviePathList.ToArray(), mergeMoviePath))
                     {
                         // ★キャンセル判定
                         if (bw.CancellationPending)
@@ -506,7 +506,7 @@ namespace SportsDriveRecorder
                     bw.ReportProgress((int)((++count / maxProgressCount) * 100), "動画を結合しています。");
 
                     // ★userdataブロック部分の追記
-                    using (FileStream fs = new FileStream(margeMoviePath, FileMode.Append, FileAccess.Write))
+                    using (FileStream fs = new FileStream(mergeMoviePath, FileMode.Append, FileAccess.Write))
                     {
                         // 識別子を作成
                         byte[] idByte = Encoding.ASCII.GetBytes("udat");
@@ -558,7 +558,7 @@ namespace SportsDriveRecorder
             bw.ReportProgress((int)((++count / maxProgressCount) * 100), "動画を保存しています。");
 
             // 動画生成したファイルを移動する
-            FileUtil.Move(margeMoviePath, saveFilePath);
+            FileUtil.Move(mergeMoviePath, saveFilePath);
 
             logger.Debug("★★★映像切り取り END");
         }

@@ -25,8 +25,8 @@ namespace DataLibrary.Export
                 foreach (CutVideoKihonInfo.Part part in info.Parts)
                 {
                     // 開始位置で有効なフレーム (開始位置以前で最後のもの) は開始位置に置く
-                    int first = part.Video.GetCameraFrames(0).Keys.LastOrDefault(k => k <= part.StartFrame);
-                    foreach (KeyValuePair<int, VideoFrame> pair in part.Video.GetCameraFrames(0))
+                    int first = part.Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT).Keys.LastOrDefault(k => k <= part.StartFrame);
+                    foreach (KeyValuePair<int, VideoFrame> pair in part.Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT))
                     {
                         if (pair.Key < first || pair.Key > part.EndFrame || pair.Value.Record == null) { continue; }
                         byte[] record = (byte[])pair.Value.Record.Clone();

@@ -904,7 +904,7 @@ namespace SportsDriveRecorder.Controls
 
                         for (int i = startIdx; i <= endIdx; i++)
                         {
-                            SortedDictionary<int, VideoFrame> dic = chpList[i].GetPictureData(true).Video.GetCameraFrames(0);
+                            SortedDictionary<int, VideoFrame> dic = chpList[i].GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT);
                             foreach (int key in dic.Keys)
                             {
                                 if (i == startIdx && key < startFrame)

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using DataLibrary.Pictures.Types;
 using DataLibrary.Util;
 using SportsDriveRecorder.Const;
 using SportsDriveRecorder.Util;
@@ -141,7 +142,7 @@ namespace SportsDriveRecorder.Types
         /// </summary>
         private static int GetEventPosition(MoveProtectInfo info)
         {
-            var keys = info.EventChapter.GetPictureData(true).Video.GetCameraFrames(0).Keys.ToList();
+            var keys = info.EventChapter.GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT).Keys.ToList();
             return keys.Count == 0 ? 0 : keys[(int)Math.Min(info.TimeStamp, (uint)keys.Count - 1)];
         }
 

@@ -66,7 +66,7 @@ namespace SportsDriveRecorder.Types
             get
             {
                 if (VrecMoveManagerInfo != null) { return VrecMoveManagerInfo.DateTime; }
-                var frames = GetPictureData(true).Video.GetCameraFrames(0);
+                var frames = GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT);
                 foreach (var pair in frames) { return pair.Value.Time; }
                 return File.GetLastWriteTime(PathMp4);
             }

@@ -47,7 +47,7 @@ namespace SportsDriveRecorder.Util
         /// <summary>
         /// 動画を結合します
         /// </summary>
-        public bool MargeMovie(string[] paths, string mp4Path)
+        public bool MergeMovie(string[] paths, string mp4Path)
         {
             string listPath = Path.ChangeExtension(mp4Path, ".txt");
             File.WriteAllLines(listPath, paths.Select(p => "file '" + Path.GetFullPath(p).Replace("'", "'\\''") + "'"));

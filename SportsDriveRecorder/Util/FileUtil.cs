@@ -18,6 +18,7 @@ using SportsDriveRecorder.Const;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
 using DataLibrary.Util;
+using DataLibrary.Pictures.Types;
 
 namespace SportsDriveRecorder.Util
 {
@@ -132,7 +133,7 @@ namespace SportsDriveRecorder.Util
             uint audioSize = 0;
             uint frameAddrs = 0;
             byte[] idBuff = null;
-            int iSpeed = 10;
+            int frameRate = 10;
 
             // Output names are fixed under CommonConst.DIR_PATH_TMP, so every conversion
             // overwrites the previous conversion's temporary files and MP4.
@@ -175,42 +176,42 @@ namespace SportsDriveRecorder.Util
                         speedHex = DataUtility.toHexString(dataBuff, 0, 1);
                     }
                 }
-                // The setting code picks the iSpeed value passed to CopyDatToMovie. For example,
+                // The setting code picks the frameRate value passed to CopyDatToMovie. For example,
                 // "02" and "08" both give 2, and any code outside "00" to "09" gives 0x1c.
                 switch (speedHex)
                 {
                     case "00":
-                        iSpeed = 10;
+                        frameRate = 10;
                         break;
                     case "01":
-                        iSpeed = 5;
+                        frameRate = 5;
                         break;
                     case "02":
-                        iSpeed = 2;
+                        frameRate = 2;
                         break;
                     case "03":
-                        iSpeed = 1;
+                        frameRate = 1;
                         break;
                     case "04":
-                        iSpeed = 10;
+                        frameRate = 10;
                         break;
                     case "05":
-                        iSpeed = 10;
+                        frameRate = 10;
                         break;
                     case "06":
-                        iSpeed = 5;
+                        frameRate = 5;
                         break;
                     case "07":
-                        iSpeed = 5;
+                        frameRate = 5;
                         break;
                     case "08":
-                        iSpeed = 2;
+                        frameRate = 2;
                         break;
                     case "09":
-                        iSpeed = 1;
+                        frameRate = 1;
                         break;
                     default:
-                        iSpeed = 0x1c;
+                        frameRate = 0x1c;
                         break;
                 }
 
@@ -292,12 +293,12 @@ namespace SportsDriveRecorder.Util
                         // Only frame ID 0x55 on picture channel 1 counts toward the video length,
                         // and only frame ID 0xaa toward the audio length. Other frames still take
                         // payload space and are listed, but are never written out.
-                        if ((frame.frameID == 0x55) && (frame.pictureChannel == 1))
+                        if ((frame.frameID == (int)VideoId.Image) && (frame.pictureChannel == 1))
                         {
                             if ((long)ch1Len + frame.frameSize > fileSize) { break; }
                             ch1Len += frame.frameSize;
                         }
-                        else if (frame.frameID == 0xaa)
+                        else if (frame.frameID == (int)VideoId.Sound)
                         {
                             if ((long)audioSize + frame.frameSize > fileSize) { break; }
                             audioSize += frame.frameSize;
@@ -331,7 +332,7 @@ namespace SportsDriveRecorder.Util
                     {
                         foreach (VideoFrame frame in info.frameList)
                         {
-                            if ((frame.frameID == 0x55) && (frame.pictureChannel == 1))
+                            if ((frame.frameID == (int)VideoId.Image) && (frame.pictureChannel == 1))
                             {
                                 Array.Copy(buff, frame.addrs, ch1Buff, addrOffset, frame.frameSize);
                                 addrOffset += frame.frameSize;
@@ -353,7 +354,7 @@ namespace SportsDriveRecorder.Util
                         {
                             foreach (VideoFrame frame in info.frameList)
                             {
-                                if (frame.frameID == 0xaa)
+                                if (frame.frameID == (int)VideoId.Sound)
                                 {
                                     buff2 = new byte[frame.frameSize];
                                     Array.Copy(buff, frame.addrs, buff2, 0, buff2.Length);
@@ -376,7 +377,7 @@ namespace SportsDriveRecorder.Util
             // FfmpegUtil combines the raw video and the optional sound into mp4Path, and that
             // fixed path is what the method returns.
             FfmpegUtil ffmpeg = new FfmpegUtil();
-            ffmpeg.CopyDatToMovie(datPathCh1, datPathSound, iSpeed, mp4Path);
+            ffmpeg.CopyDatToMovie(datPathCh1, datPathSound, frameRate, mp4Path);
 
             return mp4Path;
         }
@@ -530,11 +531,9 @@ namespace SportsDriveRecorder.Util
         /// <returns>Image</returns>
         public static Image CreateImage(string path)
         {
-            Image ret = null;
             // The file is read whole and closed at once; the image keeps that memory copy as its
             // stream, which GDI+ needs for as long as the image lives.
-            ret = Image.FromStream(new MemoryStream(File.ReadAllBytes(path)));
-            return ret;
+            return Image.FromStream(new MemoryStream(File.ReadAllBytes(path)));
         }
 
         /// <summary>

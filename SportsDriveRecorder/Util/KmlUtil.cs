@@ -184,7 +184,7 @@ namespace SportsDriveRecorder.Util
 
             foreach (ChapterData chapter in chpList)
             {
-                VideoFrame wFrame = chapter.GetPictureData(true).Video.GetCameraFrames( 0 ).FirstOrDefault().Value;
+                VideoFrame wFrame = chapter.GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT).FirstOrDefault().Value;
                 if (wFrame == null) { continue; }
                 PlacemarkData placemarkData = CreatePlacemarkData(wFrame.Time, wFrame.PosWest, wFrame.Longitude,	
                     wFrame.PosSouth, wFrame.Latitude);
@@ -213,13 +213,13 @@ namespace SportsDriveRecorder.Util
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat($"{GEARTH_NAME_TRIP}<br><br>");
 
-            if (chpList.First().GetPictureData(true).Video.GetCameraFrames( 0 ).FirstOrDefault().Value is VideoFrame item1)
+            if (chpList.First().GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT).FirstOrDefault().Value is VideoFrame firstFrame)
             {
-                sb.AppendFormat("記録開始日時<br>{0}<br>", item1.Time.ToString(@"yyyy-MM-dd HH:mm:ss"));
+                sb.AppendFormat("記録開始日時<br>{0}<br>", firstFrame.Time.ToString(@"yyyy-MM-dd HH:mm:ss"));
             }
-            if (chpList.Last().GetPictureData(true).Video.GetCameraFrames( 0 ).LastOrDefault().Value is VideoFrame item2)
+            if (chpList.Last().GetPictureData(true).Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT).LastOrDefault().Value is VideoFrame lastFrame)
             {
-                sb.AppendFormat("記録終了日時<br>{0}<br>", item2.Time.ToString(@"yyyy-MM-dd HH:mm:ss"));
+                sb.AppendFormat("記録終了日時<br>{0}<br>", lastFrame.Time.ToString(@"yyyy-MM-dd HH:mm:ss"));
             }
             placemark.Description = sb.ToString();
 
@@ -437,8 +437,7 @@ namespace SportsDriveRecorder.Util
 
                             if (pm.LookAt != null)
                             {
-                                string tmpLookAt = createLookAt(pm.LookAt);
-                                sbFolder.AppendLine(tmpLookAt);
+                                sbFolder.AppendLine(createLookAt(pm.LookAt));
                             }
 
                             if( pm.TrackList != null && pm.TrackList.Count > 0 )
@@ -470,9 +469,9 @@ namespace SportsDriveRecorder.Util
                 }
                 wSetFolder = sbFolder.ToString().TrimEnd();
             }
-            string wSetLookAt1 = createLookAt(xmlData.LookAt);
+            string wSetLookAt = createLookAt(xmlData.LookAt);
 
-            result = string.Format(FORMAT_BASE, wSetName, wSetLookAt1, wSetStyle, wSetFolder);
+            result = string.Format(FORMAT_BASE, wSetName, wSetLookAt, wSetStyle, wSetFolder);
 
             return result;
         }
@@ -485,9 +484,7 @@ namespace SportsDriveRecorder.Util
         /// <returns></returns>
         public static double ConvS2D(int target, int digit)
         {
-            double result;
-            result = Math.Round(target / 36000.0, digit, MidpointRounding.AwayFromZero);
-            return result;
+            return Math.Round(target / 36000.0, digit, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -548,10 +545,10 @@ namespace SportsDriveRecorder.Util
             VideoFrame[] result = null;
             if (picture != null && picture.Video != null)
             {
-                var temp = picture.Video.GetCameraFrames( 0 );
-                if (temp != null && temp.Count > 0)
+                var frames = picture.Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT);
+                if (frames != null && frames.Count > 0)
                 {
-                    result = new VideoInfo().ConvertDictionary( temp );
+                    result = new VideoInfo().ConvertDictionary( frames );
                 }
             }
             return result;
@@ -584,29 +581,29 @@ namespace SportsDriveRecorder.Util
                     break;
                 }
 
-                var temp = picture.Video.GetCameraFrames( 0 );
-                if (temp != null && temp.Count > 0)
+                var frames = picture.Video.GetCameraFrames((int)PictureCh.CAMERA_FRONT);
+                if (frames != null && frames.Count > 0)
                 {
                     int frameStart = 0;
-                    int frameEnd = temp.Count;
+                    int frameEnd = frames.Count;
 
                     // イベント取得対象区間がチャプターにまたがっている場合は
                     // イベント発生前 もしくは イベント発生後のフレームが取得されないように調整する
                     if (i == 0)
                     {
-                        var index = Array.FindLastIndex( temp.ToArray(), info => info.Key <= frameS && info.Value.Ex.IsFrameEnable);
+                        var index = Array.FindLastIndex( frames.ToArray(), info => info.Key <= frameS && info.Value.Ex.IsFrameEnable);
                         frameStart = Math.Max(0, index);
                     }
                     if (i == chpList.Count - 1)
                     {
-                        var index = Array.FindLastIndex( temp.ToArray(), info => info.Key <= frameE && info.Value.Ex.IsFrameEnable);
+                        var index = Array.FindLastIndex( frames.ToArray(), info => info.Key <= frameE && info.Value.Ex.IsFrameEnable);
                         frameEnd = Math.Max(0, index) + 1;
                     }
 
-                    VideoFrame[] tempArray = new VideoFrame[frameEnd - frameStart];
-                    Array.Copy(temp.Values.ToArray(), frameStart, tempArray, 0, frameEnd - frameStart);    //DictionaryをVideoFrame型配列にする
+                    VideoFrame[] chapterFrames = new VideoFrame[frameEnd - frameStart];
+                    Array.Copy(frames.Values.ToArray(), frameStart, chapterFrames, 0, frameEnd - frameStart);    //DictionaryをVideoFrame型配列にする
 
-                    list.AddRange(tempArray);    //VideoFrame型配列を合わす
+                    list.AddRange(chapterFrames);    //VideoFrame型配列を合わす
                 }
             }
 
@@ -637,7 +634,7 @@ namespace SportsDriveRecorder.Util
                     if (longitudeMin > td.Longitude) { longitudeMin = td.Longitude; }
                 }
 
-                result.TimeStan = new TimeSpanData()
+                result.TimeSpan = new TimeSpanData()
                 {
                     Begin = trackList[0].When,
                     End = trackList[trackList.Count - 1].When
@@ -688,9 +685,9 @@ namespace SportsDriveRecorder.Util
                 sbLookAt.AppendFormat("<gx:TimeStamp><when>{0}</when></gx:TimeStamp>", ConvDate2XmlYMD(lookAtData.TimeStamp));
                 sbLookAt.AppendLine();
             }
-            if (lookAtData.TimeStan != null)
+            if (lookAtData.TimeSpan != null)
             {
-                TimeSpanData ts = lookAtData.TimeStan;
+                TimeSpanData ts = lookAtData.TimeSpan;
                 if( ts.Begin.HasValue && ts.End.HasValue)
                 {
                     sbLookAt.AppendFormat("<gx:TimeSpan><begin>{0}</begin><end>{1}</end></gx:TimeSpan>", ConvDate2XmlYMD(ts.Begin), ConvDate2XmlYMD(ts.End));
@@ -770,7 +767,7 @@ namespace SportsDriveRecorder.Util
         public enum StructAltitudeMode { clampToGround, relativeToGround, absolute };
         public StructAltitudeMode AltitudeMode { get; set; }
 
-        public TimeSpanData TimeStan { get; set; }
+        public TimeSpanData TimeSpan { get; set; }
         public DateTime? TimeStamp { get; set; }
         public double? Longitude { get; set; }
         public double? Latitude { get; set; }
@@ -782,7 +779,7 @@ namespace SportsDriveRecorder.Util
         public LookAtData()
         {
             AltitudeMode = StructAltitudeMode.clampToGround;
-            this.TimeStan = null;
+            this.TimeSpan = null;
             this.TimeStamp = null;
             this.Longitude = null;
             this.Latitude = null;
