@@ -23,10 +23,10 @@ namespace SportsDriveRecorder.Controls
                 base.OnPaint(e);
                 return;
             }
-            int a = (int)TextAlign;
+            int align = (int)TextAlign;
             TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
-                ((a & 0x444) != 0 ? TextFormatFlags.Right : (a & 0x222) != 0 ? TextFormatFlags.HorizontalCenter : 0) |
-                ((a & 0x070) != 0 ? TextFormatFlags.VerticalCenter : (a & 0x700) != 0 ? TextFormatFlags.Bottom : 0));
+                ((align & 0x444) != 0 ? TextFormatFlags.Right : (align & 0x222) != 0 ? TextFormatFlags.HorizontalCenter : 0) |
+                ((align & 0x070) != 0 ? TextFormatFlags.VerticalCenter : (align & 0x700) != 0 ? TextFormatFlags.Bottom : 0));
         }
     }
 }

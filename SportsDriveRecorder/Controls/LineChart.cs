@@ -660,9 +660,9 @@ namespace SportsDriveRecorder.Controls
                     if (playType == CommonConst.PlayType.Event)
                     {
                         //指定している場合にだけ実施
-                        using (var red = new Pen(this.accidentFrameColor))
+                        using (var accidentPen = new Pen(this.accidentFrameColor))
                         {
-                            pe.Graphics.DrawLine(red, this.GetLocation(this.accidentValue, maximum), this.GetLocation(this.accidentValue, minimum));
+                            pe.Graphics.DrawLine(accidentPen, this.GetLocation(this.accidentValue, maximum), this.GetLocation(this.accidentValue, minimum));
                         }
                     }
 
@@ -670,9 +670,9 @@ namespace SportsDriveRecorder.Controls
 
                     #region 現在のフレームを表示
 
-                    using (var lime = new Pen(this.currentFrameColor, 1))
+                    using (var currentPen = new Pen(this.currentFrameColor, 1))
                     {
-                        pe.Graphics.DrawLine(lime, this.GetLocation(this.value + 1, maximum), this.GetLocation(this.value + 1, minimum));
+                        pe.Graphics.DrawLine(currentPen, this.GetLocation(this.value + 1, maximum), this.GetLocation(this.value + 1, minimum));
                     }
 
                     #endregion
@@ -1008,20 +1008,20 @@ namespace SportsDriveRecorder.Controls
                         for (int i = 0; i < (SPAN_Y + 1); i++)
                         {
                             //グラフ目盛
-                            float wkNum = maximum - incrementG * i;
-                            string WkStr = wkNum.ToString("f2").Replace("-", "- ");
-                            if (wkNum >= 0)
+                            float tickValue = maximum - incrementG * i;
+                            string tickLabel = tickValue.ToString("f2").Replace("-", "- ");
+                            if (tickValue >= 0)
                             {
-                                WkStr = "+" + WkStr;
+                                tickLabel = "+" + tickLabel;
                             }
-                            SizeF gSizeWk = imgAxisGraph.MeasureString(WkStr, this.fontG);
-                            imgAxisGraph.DrawString(WkStr, this.fontG, brushPlotGColor, 2f + gSizeZero.Width + gSizeMax.Width - gSizeWk.Width,
+                            SizeF gSizeWk = imgAxisGraph.MeasureString(tickLabel, this.fontG);
+                            imgAxisGraph.DrawString(tickLabel, this.fontG, brushPlotGColor, 2f + gSizeZero.Width + gSizeMax.Width - gSizeWk.Width,
                                 this.chart.Y + hei * i - this.fontG.Height / 2);
                             //速度目盛
-                            wkNum = maximumSpeed - incrementSpeed * i;
-                            WkStr = wkNum.ToString("f0");
-                            SizeF spSizeWk = imgAxisGraph.MeasureString(WkStr, this.fontSpeed);
-                            imgAxisGraph.DrawString(WkStr, this.fontSpeed, brushPlotVColor, 2f + this.chart.X + this.chart.Width + spSizeMax.Width - spSizeWk.Width,
+                            tickValue = maximumSpeed - incrementSpeed * i;
+                            tickLabel = tickValue.ToString("f0");
+                            SizeF spSizeWk = imgAxisGraph.MeasureString(tickLabel, this.fontSpeed);
+                            imgAxisGraph.DrawString(tickLabel, this.fontSpeed, brushPlotVColor, 2f + this.chart.X + this.chart.Width + spSizeMax.Width - spSizeWk.Width,
                                 this.chart.Y + hei * i - this.fontSpeed.Height / 2);
 
                             //グラフの補助線
@@ -1039,97 +1039,97 @@ namespace SportsDriveRecorder.Controls
 
                         #region X軸目盛(時間)
                         //X軸目盛(時間)
-                        int divi = 1000;
+                        int tickInterval = 1000;
                         //再生時間の増分
                         int span = this.GetFrameTimeSpan();
 
                         if (span < 11000)
                         {
-                            divi = 1000;
+                            tickInterval = 1000;
                         }
                         else if (span < 11000)
                         {
-                            divi = 1000;
+                            tickInterval = 1000;
                         }
                         else if (span < 16000)
                         {
-                            divi = 2000;
+                            tickInterval = 2000;
                         }
                         else if (span < 24000)
                         {
-                            divi = 3000;
+                            tickInterval = 3000;
                         }
                         else if (span < 32000)
                         {
-                            divi = 4000;
+                            tickInterval = 4000;
                         }
                         else if (span < 40000)
                         {
-                            divi = 5000;
+                            tickInterval = 5000;
                         }
                         else if (span < 80000)
                         {
-                            divi = 10000;
+                            tickInterval = 10000;
                         }
                         else if (span < 100000)
                         {
-                            divi = 15000;
+                            tickInterval = 15000;
                         }
                         else if (span < 130000)
                         {
-                            divi = 20000;
+                            tickInterval = 20000;
                         }
                         else if (span < 195000)
                         {
-                            divi = 30000;
+                            tickInterval = 30000;
                         }
                         else if (span < 260000)
                         {
-                            divi = 40000;
+                            tickInterval = 40000;
                         }
                         else if (span < 325000)
                         {
-                            divi = 50000;
+                            tickInterval = 50000;
                         }
                         else if (span < 390000)
                         {
-                            divi = 60000;
+                            tickInterval = 60000;
                         }
                         else if (span < 455000)
                         {
-                            divi = 70000;
+                            tickInterval = 70000;
                         }
                         else if (span < 520000)
                         {
-                            divi = 80000;
+                            tickInterval = 80000;
                         }
                         else if (span < 600000)
                         {
-                            divi = 90000;
+                            tickInterval = 90000;
                         }
                         else if (span < 960000)
                         {
-                            divi = 120000;
+                            tickInterval = 120000;
                         }
                         else if (span < 2400000)
                         {
-                            divi = 300000;
+                            tickInterval = 300000;
                         }
                         else
                         {
-                            divi = 600000;
+                            tickInterval = 600000;
                         }
 
                         if (this.GetFrameTimeSpan() > 0)
                         {
-                            for (int i = 0; i <= this.GetFrameTimeSpan(); i += divi)
+                            for (int i = 0; i <= this.GetFrameTimeSpan(); i += tickInterval)
                             {
-                                int wkDivi = 1000;
+                                int timeUnit = 1000;
                                 if (this.GetFrameTimeSpan() > 600000)
                                 {
-                                    wkDivi = 60000;
+                                    timeUnit = 60000;
                                 }
-                                string str = (i / wkDivi).ToString();
+                                string str = (i / timeUnit).ToString();
                                 float strSize = imgAxisGraph.MeasureString(str, this.fontTime).Width;
                                 float pos = this.chart.X + this.chart.Width * i / this.GetFrameTimeSpan();
                                 penDimGray.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
@@ -1169,80 +1169,80 @@ namespace SportsDriveRecorder.Controls
 
                     #region 速度・G描画用の座標
                     //速度描画用の座標
-                    Dictionary<int, PointF> dicSpeed = new Dictionary<int, PointF>();
+                    Dictionary<int, PointF> points = new Dictionary<int, PointF>();
                     //描画するフレームの間隔
                     int minFrameSpan = 30;
-                    int startWK = -1;
-                    int endWK = -1;
+                    int gpsOffStart = -1;
+                    int gpsOffEnd = -1;
                     Dictionary<int, int> gpsOffFrames = new Dictionary<int, int>();
                     for (int i = minValue; i < maxValue; i += minFrameSpan)
                     {
                         VideoFrame frame = PictureDataUtil.GetCameraFrame(chpList, i);
-                        dicSpeed[i] = this.GetLocationSpeed(
+                        points[i] = this.GetLocationSpeed(
                             i + 1,
                             Math.Min(frame.Speed, MAX_SPEED));
 
                         if (frame.GPS)
                         {
                             //GPSが使用可能
-                            if (startWK > -1 && endWK > -1)
+                            if (gpsOffStart > -1 && gpsOffEnd > -1)
                             {
                                 //GPSOffの開始済
-                                gpsOffFrames[startWK] = endWK;
+                                gpsOffFrames[gpsOffStart] = gpsOffEnd;
                             }
                             //GPSOffの初期化
-                            startWK = -1;
-                            endWK = -1;
+                            gpsOffStart = -1;
+                            gpsOffEnd = -1;
                         }
                         else
                         {
                             //GPS未使用
-                            if (startWK == -1)
+                            if (gpsOffStart == -1)
                             {
                                 //GPSOffが開始で初
-                                startWK = i;
+                                gpsOffStart = i;
                             }
                             //前回のフレームを保存
-                            endWK = i;
+                            gpsOffEnd = i;
                         }
                     }
-                    if (startWK > -1 && endWK > -1)
+                    if (gpsOffStart > -1 && gpsOffEnd > -1)
                     {
                         //GPSOffの開始済
-                        gpsOffFrames[startWK] = endWK;
+                        gpsOffFrames[gpsOffStart] = gpsOffEnd;
                     }
 
                     //図形を書き込むグラフィックスを取得
                     using (var imgSpeedGraph = Graphics.FromImage(this.imageSpeed))
                     {
                         //線の太さ
-                        using (var peb = new Pen(this.LineVColor, LINE_SIZE))
-                        using (var pev = new Pen(this.LineVColorGpsOff, LINE_SIZE))
+                        using (var speedPen = new Pen(this.LineVColor, LINE_SIZE))
+                        using (var gpsOffPen = new Pen(this.LineVColorGpsOff, LINE_SIZE))
                         {
                             //線の形状
-                            peb.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
+                            speedPen.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
                             //ポイント同士を線で繋ぐ（速度値は連続的であるため）
-                            this.DrawLines(imgSpeedGraph, peb, dicSpeed);
+                            this.DrawLines(imgSpeedGraph, speedPen, points);
 
                             //GPS測定不可
-                            pev.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
+                            gpsOffPen.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
                             foreach (int sKey in gpsOffFrames.Keys)
                             {
                                 int eKey = gpsOffFrames[sKey];
                                 //表示範囲に含まれない場合は無視
                                 if ((this.minValue < eKey && this.maxValue > sKey))
                                 {
-                                    this.DrawLines(imgSpeedGraph, pev, dicSpeed, Math.Max(sKey, this.minValue), Math.Min(eKey, this.maxValue));
+                                    this.DrawLines(imgSpeedGraph, gpsOffPen, points, Math.Max(sKey, this.minValue), Math.Min(eKey, this.maxValue));
                                 }
                             }
                         }
                     }
 
                     //G値(X)描画用の座標
-                    dicSpeed = new Dictionary<int, PointF>();
+                    points = new Dictionary<int, PointF>();
                     for (int i = minValue; i < maxValue; i += minFrameSpan)
                     {
-                        dicSpeed[i] = this.GetLocation(
+                        points[i] = this.GetLocation(
                             i + 1,
                             Math.Max((float)PictureDataUtil.GetCameraFrame(chpList, i).GX, this.minimum));
                     }
@@ -1251,20 +1251,20 @@ namespace SportsDriveRecorder.Controls
                     using (var imgGXGraph = Graphics.FromImage(this.imageGX))
                     {
                         //線の太さ
-                        using (var peb = new Pen(this.LineXColor, LINE_SIZE))
+                        using (var linePen = new Pen(this.LineXColor, LINE_SIZE))
                         {
                             //線の形状
-                            peb.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
+                            linePen.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
                             //ポイント同士を線で繋ぐ（G値は連続的であるため）
-                            this.DrawLines(imgGXGraph, peb, dicSpeed);
+                            this.DrawLines(imgGXGraph, linePen, points);
                         }
                     }
 
                     //G値(Y)描画用の座標
-                    dicSpeed = new Dictionary<int, PointF>();
+                    points = new Dictionary<int, PointF>();
                     for (int i = minValue; i < maxValue; i += minFrameSpan)
                     {
-                        dicSpeed[i] = this.GetLocation(
+                        points[i] = this.GetLocation(
                             i + 1,
                             Math.Max((float)PictureDataUtil.GetCameraFrame(chpList, i).GY, this.minimum));
                     }
@@ -1273,33 +1273,33 @@ namespace SportsDriveRecorder.Controls
                     using (var imgGYGraph = Graphics.FromImage(this.imageGY))
                     {
                         //線の太さ
-                        using (var peb = new Pen(this.LineYColor, LINE_SIZE))
+                        using (var linePen = new Pen(this.LineYColor, LINE_SIZE))
                         {
                             //線の形状
-                            peb.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
+                            linePen.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
                             //ポイント同士を線で繋ぐ（Y値は連続的であるため）
-                            this.DrawLines(imgGYGraph, peb, dicSpeed);
+                            this.DrawLines(imgGYGraph, linePen, points);
                         }
                     }
 
                     //G値(合成値)描画用の座標
-                    dicSpeed = new Dictionary<int, PointF>();
+                    points = new Dictionary<int, PointF>();
                     for (int i = minValue; i < maxValue; i += minFrameSpan)
                     {
                         float val = (float)PictureDataUtil.GetCameraFrame(chpList, i).GValue;
-                        dicSpeed[i] = this.GetLocation(i + 1, Math.Max(val, this.minimum));
+                        points[i] = this.GetLocation(i + 1, Math.Max(val, this.minimum));
                     }
 
                     //図形を書き込むグラフィックスを取得
                     using (var imgGGraph = Graphics.FromImage(this.imageG))
                     {
                         //線の太さ
-                        using (var peb = new Pen(this.LineGColor, LINE_SIZE))
+                        using (var linePen = new Pen(this.LineGColor, LINE_SIZE))
                         {
                             //線の形状
-                            peb.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
+                            linePen.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
                             //ポイント同士を線で繋ぐ（G値は連続的であるため）
-                            this.DrawLines(imgGGraph, peb, dicSpeed);
+                            this.DrawLines(imgGGraph, linePen, points);
                         }
                     }
 

@@ -32,15 +32,15 @@ namespace SportsDriveRecorder.Controls
         private const string TOOLTIP_MOVIE_LAST_EVENT = "次のイベント";
         private const string TOOLTIP_MOVIE_LAST_TRIP = "次のトリップ";
 
-        private const string TOOLTIO_BTN_VOLUME = "ミュート";
-        private const string TOOLTIO_BTN_VOLUME_MUTE = "ミュート解除";
+        private const string TOOLTIP_BTN_VOLUME = "ミュート";
+        private const string TOOLTIP_BTN_VOLUME_MUTE = "ミュート解除";
 
         #endregion
 
         /// <summary>カードデータ</summary>
         private CardData cardData = null;
         /// <summary>一時保存再生状態</summary>
-        private CommonConst.PlayStatus tmpPlayStatus = CommonConst.PlayStatus.Stop;
+        private CommonConst.PlayStatus statusBeforeDrag = CommonConst.PlayStatus.Stop;
         /// <summary>正面パネルへ渡すデータ</summary>
         private PlayMovieValueInfo valueInfo = new PlayMovieValueInfo();
         /// <summary>トラックバードラッグ中?(複数処理の発生を防ぐ)</summary>
@@ -48,7 +48,7 @@ namespace SportsDriveRecorder.Controls
         /// <summary>前フレームからの変化(複数処理の発生を防ぐ)</summary>
         private bool isProcessing = false;
         /// <summary>ボリューム調整の値</summary>
-        private decimal wkVolume = decimal.Zero;
+        private decimal volumeBeforeMute = decimal.Zero;
         /// <summary>ミュートの値</summary>
         private bool isMute = false;
         /// <summary>次のトリップ有無</summary>
@@ -212,7 +212,7 @@ namespace SportsDriveRecorder.Controls
                 decimal ret;
                 if (this.isMute)
                 {
-                    ret = this.wkVolume;
+                    ret = this.volumeBeforeMute;
                 }
                 else
                 {
@@ -224,7 +224,7 @@ namespace SportsDriveRecorder.Controls
             {
                 if (this.isMute)
                 {
-                    this.wkVolume = value;
+                    this.volumeBeforeMute = value;
                 }
                 else
                 {
@@ -599,7 +599,7 @@ namespace SportsDriveRecorder.Controls
                 {
                     return;
                 }
-                this.tmpPlayStatus = playMovie.PlayStatus;
+                this.statusBeforeDrag = playMovie.PlayStatus;
                 this.isMouseDown = true;
             }
             catch (Exception ex)
@@ -661,7 +661,7 @@ namespace SportsDriveRecorder.Controls
                 }
                 this.isProcessing = true;
 
-                CommonConst.PlayStatus afterPlayStatus = this.tmpPlayStatus;
+                CommonConst.PlayStatus afterPlayStatus = this.statusBeforeDrag;
                 if (afterPlayStatus == CommonConst.PlayStatus.Play)
                 {
                     if (Value >= valueInfo.EndValue)
@@ -724,18 +724,18 @@ namespace SportsDriveRecorder.Controls
         {
             if (this.isMute)
             {
-                this.trcVolume.Value = this.wkVolume;
+                this.trcVolume.Value = this.volumeBeforeMute;
                 this.btnVolume.Image = Resources.parts_vol;
-                this.toolTip.SetToolTip(this.btnVolume, TOOLTIO_BTN_VOLUME);
+                this.toolTip.SetToolTip(this.btnVolume, TOOLTIP_BTN_VOLUME);
                 this.trcVolume.Enabled = true;
                 this.isMute = false;
             }
             else
             {
-                this.wkVolume = this.trcVolume.Value;
+                this.volumeBeforeMute = this.trcVolume.Value;
                 this.trcVolume.Value = this.trcVolume.MinValue;
                 this.btnVolume.Image = Resources.parts_vol_off;
-                this.toolTip.SetToolTip(this.btnVolume, TOOLTIO_BTN_VOLUME_MUTE);
+                this.toolTip.SetToolTip(this.btnVolume, TOOLTIP_BTN_VOLUME_MUTE);
                 this.trcVolume.Enabled = false;
                 this.isMute = true;
             }
@@ -753,8 +753,8 @@ namespace SportsDriveRecorder.Controls
                 }
                 else
                 {
-                    double wk = 3000.0 / (double)(this.trcVolume.MaxValue - (this.trcVolume.MinValue + 1.0M));
-                    playMovie.Volume = (int)((double)(this.trcVolume.Value - (this.trcVolume.MinValue + 1.0M)) * wk) + (-3000);
+                    double volumeStep = 3000.0 / (double)(this.trcVolume.MaxValue - (this.trcVolume.MinValue + 1.0M));
+                    playMovie.Volume = (int)((double)(this.trcVolume.Value - (this.trcVolume.MinValue + 1.0M)) * volumeStep) + (-3000);
                 }
             }
             catch (Exception ex)
@@ -1047,8 +1047,8 @@ namespace SportsDriveRecorder.Controls
                 else
                 {
                     // 一時停止中に
-                    int f = Math.Min(Value + nextInterval, (int)trcPlayMovie.MaxValue);
-                    playMovie.SelectPlay(CommonConst.PlayStatus.Pause, f);
+                    int nextValue = Math.Min(Value + nextInterval, (int)trcPlayMovie.MaxValue);
+                    playMovie.SelectPlay(CommonConst.PlayStatus.Pause, nextValue);
                 }
 
                 timerKomaGo.Interval = nextInterval;
@@ -1132,13 +1132,13 @@ namespace SportsDriveRecorder.Controls
                 this.isProcessing = true;
 
 
-                CommonConst.PlayStatus wkPlayStatus = playMovie.PlayStatus;
+                CommonConst.PlayStatus playStatus = playMovie.PlayStatus;
                 if (playMovie.PlayStatus != CommonConst.PlayStatus.Play)
                 {
-                    wkPlayStatus = CommonConst.PlayStatus.Stop;
+                    playStatus = CommonConst.PlayStatus.Stop;
                 }
                 this.trcPlayMovie.SetTrackBarValue(nextIndex, nextSec);
-                playMovie.SelectPlay(wkPlayStatus, Value);
+                playMovie.SelectPlay(playStatus, Value);
                 UpdateConsoleButtons();
                 UpdateDiffSecLabel();
 
@@ -1174,13 +1174,13 @@ namespace SportsDriveRecorder.Controls
                 this.isProcessing = true;
 
 
-                CommonConst.PlayStatus wkPlayStatus = playMovie.PlayStatus;
+                CommonConst.PlayStatus playStatus = playMovie.PlayStatus;
                 if (playMovie.PlayStatus != CommonConst.PlayStatus.Play)
                 {
-                    wkPlayStatus = CommonConst.PlayStatus.Stop;
+                    playStatus = CommonConst.PlayStatus.Stop;
                 }
                 this.trcPlayMovie.SetTrackBarValue(nextIndex, nextSec);
-                playMovie.SelectPlay(wkPlayStatus, Value);
+                playMovie.SelectPlay(playStatus, Value);
                 UpdateConsoleButtons();
                 UpdateDiffSecLabel();
 
@@ -1328,10 +1328,10 @@ namespace SportsDriveRecorder.Controls
         #region ストップウォッチデータ処理
 
         /// <summary>ストップウォッチのボタン状態表示/非表示設定処理</summary>
-        public void SetStopWatchData(StopWatchStatus status, int startSumFrameTimeSpan, List<int> lapSumFrameTimeSpanList, int stoptLapSumFrameTimeSpan, int lastLapSumFrameTimeSpan)
+        public void SetStopWatchData(StopWatchStatus status, int startSumFrameTimeSpan, List<int> lapSumFrameTimeSpanList, int stopSumFrameTimeSpan, int lastLapSumFrameTimeSpan)
         {
             //トラックバーにマーキングを行う。
-            this.trcPlayMovie.SetStopWatchData(status, startSumFrameTimeSpan, lapSumFrameTimeSpanList, stoptLapSumFrameTimeSpan, lastLapSumFrameTimeSpan);
+            this.trcPlayMovie.SetStopWatchData(status, startSumFrameTimeSpan, lapSumFrameTimeSpanList, stopSumFrameTimeSpan, lastLapSumFrameTimeSpan);
             //コントローラの状態を変更
             UpdateConsoleButtons();
         }
@@ -1379,10 +1379,10 @@ namespace SportsDriveRecorder.Controls
                         if (playMovie.PlayStatus == CommonConst.PlayStatus.Play)
                         {
                             // 再生中”
-                            bool wkFocus = this.btnMoviePlay.Focused;
+                            bool hadFocus = this.btnMoviePlay.Focused;
                             this.btnMoviePlay.Visible = false;
                             this.btnMoviePause.Visible = true;
-                            if (wkFocus)
+                            if (hadFocus)
                             {
                                 this.btnMoviePause.Select();
                             }
@@ -1390,20 +1390,20 @@ namespace SportsDriveRecorder.Controls
                         else
                         {
                             // 停止、一時停止”
-                            bool wkFocus = this.btnMoviePause.Focused;
+                            bool hadFocus = this.btnMoviePause.Focused;
                             this.btnMoviePlay.Visible = true;
                             this.btnMoviePause.Visible = false;
-                            if (wkFocus)
+                            if (hadFocus)
                             {
                                 this.btnMoviePlay.Select();
                             }
                         }
 
                         int currIndex = valueInfo.CurrentIndex;
-                        int wkCurrentValue = Convert.ToInt32(trcPlayMovie.Value);
+                        int currentValue = Convert.ToInt32(trcPlayMovie.Value);
 
                         trcPlayMovie.Enabled = true;
-                        if (wkCurrentValue < valueInfo.EndValue)
+                        if (currentValue < valueInfo.EndValue)
                         {
                             this.btnMoviePlay.Enabled = true;
                         }
@@ -1429,7 +1429,7 @@ namespace SportsDriveRecorder.Controls
                             this.btnMovieStop.Enabled = true;
                         }
 
-                        if (wkCurrentValue > valueInfo.StartValue)
+                        if (currentValue > valueInfo.StartValue)
                         {
                             this.btnMovieKomaBack.Enabled = true;
                         }
@@ -1438,7 +1438,7 @@ namespace SportsDriveRecorder.Controls
                             this.btnMovieKomaBack.Enabled = false;
                         }
 
-                        if (wkCurrentValue < valueInfo.EndValue)
+                        if (currentValue < valueInfo.EndValue)
                         {
                             this.btnMovieKomaGo.Enabled = true;
                         }
@@ -1567,9 +1567,9 @@ namespace SportsDriveRecorder.Controls
                 otherTooltip.SetToolTip(ctrl, s);
             }
 
-            foreach (Control ctrl1 in ctrl.Controls)
+            foreach (Control child in ctrl.Controls)
             {
-                SetOtherToolTip(ctrl1);
+                SetOtherToolTip(child);
             }
         }
 
