@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SportsDriveRecorder.Interface;
@@ -9,6 +10,8 @@ namespace SportsDriveRecorder.Controls
     /// </summary>
     public class DataGridView : System.Windows.Forms.DataGridView
     {
+        private static readonly Image emptyImage = new Bitmap(1, 1);
+
         /// <summary>プログラムで移動する前の行 (描き直します)</summary>
         public int BeforeRowIndex
         {
@@ -21,6 +24,17 @@ namespace SportsDriveRecorder.Controls
             ScrollBars bars = ScrollBars;
             ScrollBars = ScrollBars.None;
             ScrollBars = bars;
+        }
+
+        /// <summary>サムネイルがまだ無い行 (DBNull) の画像のセルは空の画像で描きます (Mono は DBNull を画像に変換できず例外になります)</summary>
+        protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.Value == DBNull.Value && e.DesiredType == typeof(Image))
+            {
+                e.Value = emptyImage;
+                e.FormattingApplied = true;
+            }
+            base.OnCellFormatting(e);
         }
 
         protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
